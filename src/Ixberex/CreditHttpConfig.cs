@@ -1,0 +1,153 @@
+using UnityEngine;
+
+namespace Ixberex
+{
+    /// <summary>
+    /// Settings asset loaded lazily from Resources. Values saved in the asset override these field
+    /// initializers, which only seed a newly created asset.
+    /// </summary>
+    [System.Serializable]
+    public class CreditHttpConfig : ScriptableObject
+    {
+        private const string CREDIT_HTTP_CONFIG_PATH = "Resources/Config/CreditHttpConfig";
+
+        private static CreditHttpConfig s_Instance = null;
+
+        [SerializeField]
+        private string m_BaseUrl = "http://203.0.113.10:8080";
+
+        [SerializeField]
+        private string m_SignKey = "YOUR_SIGN_KEY";
+
+        [SerializeField]
+        private string m_RemoteConfUrl = "http://203.0.113.11";
+
+        [SerializeField]
+        private string m_RemoteConfAppName = "YOUR_REMOTE_CONF_APP_NAME";
+
+        [SerializeField]
+        private string m_WXAppid;
+
+        [SerializeField]
+        private string m_WXSecret;
+
+        [SerializeField]
+        private string m_UserAgreement;
+
+        [SerializeField]
+        private string m_Privacy;
+
+        [SerializeField]
+        private string m_FAQ;
+
+        [SerializeField]
+        private string m_CooperationAgreement;
+
+        [SerializeField]
+        private string m_LogoutAgreement;
+
+        [SerializeField]
+        private string m_ShareLink;
+
+        /// <summary>
+        /// Drops the 10-character "Resources/" prefix, because Resources.Load wants a path relative
+        /// to a Resources folder. "Resources/Config/CreditHttpConfig" becomes
+        /// "Config/CreditHttpConfig".
+        /// </summary>
+        private static string ResourcesPath2Path(string path)
+        {
+            return path.Substring(10);
+        }
+
+        private static CreditHttpConfig LoadInstance()
+        {
+            Object obj = Resources.Load<Object>(ResourcesPath2Path(CREDIT_HTTP_CONFIG_PATH));
+            // A missing asset returns null without caching anything, so each later access retries
+            // the load.
+            if (obj == null)
+            {
+                Log.e("Not Find Mail Config File.");
+                return null;
+            }
+            // An asset of another type also yields null through the as-cast.
+            s_Instance = obj as CreditHttpConfig;
+            return s_Instance;
+        }
+
+        /// <summary>
+        /// Every static getter below dereferences S, so they throw NullReferenceException when the
+        /// asset can't be loaded.
+        /// </summary>
+        public static CreditHttpConfig S
+        {
+            get
+            {
+                if (s_Instance == null)
+                {
+                    s_Instance = LoadInstance();
+                }
+                return s_Instance;
+            }
+        }
+
+        public static string baseUrl
+        {
+            get { return S.m_BaseUrl; }
+        }
+
+        public static string signKey
+        {
+            get { return S.m_SignKey; }
+        }
+
+        public static string remoteConfUrl
+        {
+            get { return S.m_RemoteConfUrl; }
+        }
+
+        public static string remoteConfAppName
+        {
+            get { return S.m_RemoteConfAppName; }
+        }
+
+        public static string wxAppid
+        {
+            get { return S.m_WXAppid; }
+        }
+
+        public static string wxSecret
+        {
+            get { return S.m_WXSecret; }
+        }
+
+        public static string userAgreement
+        {
+            get { return S.m_UserAgreement; }
+        }
+
+        public static string privacyAgreement
+        {
+            get { return S.m_Privacy; }
+        }
+
+        public static string FAQ
+        {
+            get { return S.m_FAQ; }
+        }
+
+        public static string cooperAgreement
+        {
+            get { return S.m_CooperationAgreement; }
+        }
+
+        public static string logoutAgreement
+        {
+            get { return S.m_LogoutAgreement; }
+        }
+        
+        public static string shareLink
+        {
+            get { return S.m_ShareLink; }
+        }
+    }
+}

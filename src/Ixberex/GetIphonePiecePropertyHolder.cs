@@ -1,0 +1,17 @@
+using UnityEngine;
+using SydaTia.Game;
+
+namespace Ixberex
+{
+    public class GetIphonePiecePropertyHolder : IGetPropertyHolderOfDouble
+    {
+        public double reward { get; set; }
+
+        public void ShowPropertyPanel()
+        {
+            TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.GetPropertyPanel, null, PropertyType.IphonePiece, reward, false, null, null, null, true);
+            DataClassHandler<CreditJackpotData>.data.AddPhoneChips(reward);
+            TSingleton<FloatMessage>.S.ShowMsg($"iphone碎片*{reward.ToString()}*2");
+        }
+    }
+}

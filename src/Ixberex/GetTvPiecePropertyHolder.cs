@@ -1,0 +1,16 @@
+using SydaTia.Game;
+
+namespace Ixberex
+{
+    public class GetTvPiecePropertyHolder : IGetPropertyHolderOfDouble
+    {
+        public double reward { get; set; }
+
+        public void ShowPropertyPanel()
+        {
+            TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.GetPropertyPanel, null, PropertyType.TvPiece, reward, false, null, null, null, true);
+            DataClassHandler<CreditJackpotData>.data.AddPhoneChips(reward);
+            TSingleton<FloatMessage>.S.ShowMsg($"电视碎片*{reward.ToString()}*2");
+        }
+    }
+}

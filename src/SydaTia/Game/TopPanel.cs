@@ -1,0 +1,12 @@
+using Ixberex;
+using UnityEngine;
+using DG.Tweening;
+using UnityEngine.UI;
+
+namespace SydaTia.Game
+{
+	public class TopPanel : AbstractAnimPanel
+	{
+
+    }
+}
