@@ -10,7 +10,7 @@ namespace Ixberex
             panel.RegisterEvent(CreditEventID.OnCreditTaskRewardVerified, UpdateItems);
             panel.RegisterEvent(CreditEventID.OnCreditTaskChecked, UpdateItems);
             int i = 0;
-            foreach (CreditAchieveRecorder recorder in CreditLocalData.data.achievementData.GetAchieveMap().Values)
+            foreach (CreditAchieveRecorder recorder in DataClassHandler<CreditLocalData>.data.achievementData.GetAchieveMap().Values)
             {
                 GameObject o = GameObject.Instantiate(m_ItemBase.gameObject);
                 o.transform.parent      = m_Scroll.content;

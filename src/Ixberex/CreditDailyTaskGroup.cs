@@ -12,7 +12,7 @@ namespace Ixberex
             panel.RegisterEvent(CreditEventID.OnCreditTaskChecked, UpdateItems);
 
             int i = 0;
-            foreach (var recorder in CreditLocalData.data.taskData.GetDailyMap().Values)
+            foreach (var recorder in DataClassHandler<CreditLocalData>.data.taskData.GetDailyMap().Values)
             {
                 GameObject o = GameObject.Instantiate(m_ItemBase.gameObject);
                 o.transform.parent = m_Scroll.content;

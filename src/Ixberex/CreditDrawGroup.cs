@@ -106,7 +106,7 @@ namespace Ixberex
 			{
 				case PropertyType.Coin:
 					//金币
-					TSingleton<CreditServerMgr>.S.MissionSubmit(_data.portId, 0, 0, 1, string.Empty);
+					TSingleton<CreditServerMgr>.S.MissionSubmit(_data.portId, 0, 0, 1);
 					break;
 				case PropertyType.CoinBagPiece:
 					//金币碎片

@@ -939,7 +939,7 @@ namespace Ixberex
         {
             var req = new CreditHttpPortData.Guest_Register.DataSend();
             var queryBody = GetCommonQueryBody();
-            queryBody.Add(req.installed_ts, CustomExtensions.GetTimeStamp());
+            queryBody.Add(req.installed_ts, DateTime.Now.GetTimeStamp());
             queryBody.Add(req.initial_coin, "0");
             queryBody.Add(req.is_risky, "0");
 
@@ -978,7 +978,7 @@ namespace Ixberex
         {
             var req = new CreditHttpPortData.Guest_Register_Social.DataSend();
             var queryBody = GetCommonQueryBody();
-            queryBody.Add(req.installed_ts, CustomExtensions.GetTimeStamp());
+            queryBody.Add(req.installed_ts, DateTime.Now.GetTimeStamp());
             queryBody.Add(req.initial_coin, "0");
             queryBody.Add(req.is_risky, "0");
             queryBody.Add(req.channel, CustomExtensions.GetSDKChannel());

@@ -121,7 +121,7 @@ namespace Ixberex
                 return;
             }
             // 派发检查事件
-            TSingleton<EventSystem>.S.Send<CreditTaskType>(CreditTaskType.CheckPlayTime);
+            TSingleton<EventSystem>.S.Send(CreditEventID.OnCreditTaskTrigger, CreditTaskType.CheckPlayTime);
         }
     }
 }

@@ -75,8 +75,8 @@ namespace Ixberex
 
         private void UpdateWheelCount(int key, params object[] args)
         {
-            m_TxtWheelCount.text = $"{CreditLocalData.data.wheelData.chance}";
-            m_TxtPts.text        = $"{TDCreditLanguageTable.GetFormat("points_yourpoints")}:\n{CreditLocalData.data.strPt}";
+            m_TxtWheelCount.text = $"{DataClassHandler<CreditLocalData>.data.wheelData.chance}";
+            m_TxtPts.text        = $"{TDCreditLanguageTable.GetFormat("points_yourpoints")}:\n{DataClassHandler<CreditLocalData>.data.strPt}";
         }
 
         #endregion -UpdateWheelCount 更新转盘信息-Start-
@@ -100,7 +100,7 @@ namespace Ixberex
         {
             if (m_IsWheeling) return;
 
-            if (CreditLocalData.data.wheelData.CalcWheelChance())
+            if (DataClassHandler<CreditLocalData>.data.wheelData.CalcWheelChance(1))
             {
                 UpdateWheelCount(0);
                 //转一次盘.

@@ -58,7 +58,7 @@ namespace Ixberex
                 return;
             }
             UIMgr.S.OpenTopPanel<CreditUI>(CreditUI.CreditServerConnectPanel, null, m_NeedCoin);
-            CreditServerMgr.S.WithdrawRequest(m_MissionId, m_InputName.text, m_InputID.text, Application.productName, $"提现活动_{CreditLocalData.data.userId}");
+            CreditServerMgr.S.WithdrawRequest(m_MissionId, m_InputName.text, m_InputID.text, Application.productName, $"提现活动_{DataClassHandler<CreditLocalData>.data.userId}");
         }
 
         #endregion -OnClickXXX 事件处理-Start-

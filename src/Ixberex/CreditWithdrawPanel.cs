@@ -81,7 +81,7 @@ namespace Ixberex
         }
         public void UpdateWithDrawWayUI()
         {
-            if (string.IsNullOrEmpty(CreditLocalData.data.wechatId))
+            if (string.IsNullOrEmpty(DataClassHandler<CreditLocalData>.data.wechatId))
             {
                 m_TxtWechat.gameObject.SetActive(false);
                 m_BtnBind.gameObject.SetActive(true);
@@ -90,8 +90,8 @@ namespace Ixberex
             {
                 m_TxtWechat.gameObject.SetActive(true);
                 m_BtnBind.gameObject.SetActive(false);
-                m_Portrait.imageUrl = CreditLocalData.data.headImgurl;
-                string name = CreditLocalData.data.nickname;
+                m_Portrait.imageUrl = DataClassHandler<CreditLocalData>.data.headImgurl;
+                string name = DataClassHandler<CreditLocalData>.data.nickname;
                 m_TxtWechat.text = name;
             }
         }
@@ -116,19 +116,19 @@ namespace Ixberex
         //更新代币
         private void UpdateToken(int key, params object[] args)
         {
-            m_TxtTokens.text = $"{CreditLocalData.data.strPt}金币";
+            m_TxtTokens.text = $"{DataClassHandler<CreditLocalData>.data.strPt}金币";
         }
 
         private void UpdateItems(int key, params object[] args)
         {
             for (int i = 0; i < m_WithdrawItems.Length; i++)
             {
-                if (i < CreditLocalData.data.withdrawData.lstItems.Count &&
-                    CreditLocalData.data.withdrawData.lstItems[i].close == false)
+                if (i < DataClassHandler<CreditLocalData>.data.withdrawData.lstItems.Count &&
+                    DataClassHandler<CreditLocalData>.data.withdrawData.lstItems[i].close == false)
                 {
                     m_WithdrawItems[i].gameObject.SetActive(true);
                     m_WithdrawItems[i]
-                       .UpdateItem(i, CreditLocalData.data.withdrawData.lstItems[i]);
+                       .UpdateItem(i, DataClassHandler<CreditLocalData>.data.withdrawData.lstItems[i]);
                     if (m_CurItem == null && m_WithdrawItems[i].gameObject.activeSelf)
                     {
                         m_CurItem = m_WithdrawItems[i];
@@ -164,15 +164,15 @@ namespace Ixberex
 
         private void OnUserInfoUpdate(int key, params object[] args)
         {
-            m_ImgPortrait.imageUrl = CreditLocalData.data.headImgurl;
+            m_ImgPortrait.imageUrl = DataClassHandler<CreditLocalData>.data.headImgurl;
             m_ImgPortraitDefualt.gameObject.SetActive(string.IsNullOrEmpty(m_ImgPortrait.imageUrl));
-            var name = $"{(string.IsNullOrEmpty(CreditLocalData.data.wxnickname) ? CreditLocalData.data.nickname : CreditLocalData.data.wxnickname)}";
+            var name = $"{(string.IsNullOrEmpty(DataClassHandler<CreditLocalData>.data.wxnickname) ? DataClassHandler<CreditLocalData>.data.nickname : DataClassHandler<CreditLocalData>.data.wxnickname)}";
             Debug.Log($"name =={name}");
             m_TxtName.text = name.Replace("游客","用户");
-            if (!string.IsNullOrEmpty(CreditLocalData.data.inviteCode))
+            if (!string.IsNullOrEmpty(DataClassHandler<CreditLocalData>.data.inviteCode))
             {
                 m_TxtInviteCode.gameObject.SetActive(true);
-                m_TxtInviteCode.text = $"邀请码{CreditLocalData.data.inviteCode}";
+                m_TxtInviteCode.text = $"邀请码{DataClassHandler<CreditLocalData>.data.inviteCode}";
             }
             else
             {
@@ -217,9 +217,9 @@ namespace Ixberex
             if (m_CurItem != null)
             { 
                 // 金币提现跳过检测
-                if (m_CurItem.cash <= 1 || CreditLocalData.data.withdrawSignData.signId >= 10)
+                if (m_CurItem.cash <= 1 || DataClassHandler<CreditLocalData>.data.withdrawSignData.signId >= 10)
                 {
-                    if (CreditLocalData.data.GetPts() < m_CurItem.needPt)
+                    if (DataClassHandler<CreditLocalData>.data.GetPts() < m_CurItem.needPt)
                     {
                         FloatMessage.S.ShowMsg("金币不足");
                         return;
@@ -249,7 +249,7 @@ namespace Ixberex
 
         private void OnClickBind()
         {
-            if (string.IsNullOrEmpty(CreditLocalData.data.wechatId)){
+            if (string.IsNullOrEmpty(DataClassHandler<CreditLocalData>.data.wechatId)){
                 WeShareMgr.S.Login(LoginType.Wechat);
                 return;
             }
@@ -258,7 +258,7 @@ namespace Ixberex
         private void OnClickCopyCode()
         {
             AudioMgr.S.PlaySound(TDConstTable.QueryString(ConstType.SOUND_DEFAULT_BUTTON));
-            UniClipboard.SetText(CreditLocalData.data.inviteCode);
+            UniClipboard.SetText(DataClassHandler<CreditLocalData>.data.inviteCode);
         }
 
         #endregion -OnClickBind 点击绑定-End-

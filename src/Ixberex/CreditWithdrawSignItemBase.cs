@@ -66,11 +66,11 @@ namespace Ixberex
         private void OnBtnSignClick()
         {
             // The mission is submitted only from the ad callback.
-            CustomExtensions.PlayAd("SubmitWithdrawSign", (click) =>
+            SydaTia.Game.GameExtensions.PlayAd("SubmitWithdrawSign", (click) =>
             {
-                TSingleton<CreditServerMgr>.S.MissionSubmit(string.Format("draw_sign{0}", DataClassHandler<CreditLocalData>.data.signData.signId + 1), 0, 0, 1);
+                TSingleton<CreditServerMgr>.S.MissionSubmit(string.Format("draw_sign{0}", DataClassHandler<CreditLocalData>.data.withdrawSignData.signId + 1), 0, 0, 1);
                 TMonoSingleton<DataAnalysisMgr>.S.SatoriEvt_CheckIn(m_Day.ToString());
-            }, "Reward0", "MainReward");
+            }, "Reward0");
         }
 
         private void SetSignState(bool isSigned, bool isSignAble)

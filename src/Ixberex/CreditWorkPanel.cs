@@ -25,9 +25,9 @@ namespace Ixberex
         {
             TMonoSingleton<GameObjectPoolMgr>.S.AddPool("IetmPopPool", m_IetmPopPrefab.gameObject, TDCreditWorkTable.dataList.Count);
             
-            for (int i = 0; i < CreditWorkData.data.m_LstWorkData.Count; i++)
+            for (int i = 0; i < DataClassHandler<CreditWorkData>.data.m_LstWorkData.Count; i++)
             {
-                WorkData temp = CreditWorkData.data.m_LstWorkData[i];
+                WorkData temp = DataClassHandler<CreditWorkData>.data.m_LstWorkData[i];
                 if (temp.isEnd && !temp.isReward || temp.isStart)
                 {
                     CreateProcessingWorkPrize(temp);
@@ -36,7 +36,7 @@ namespace Ixberex
             m_CloseBtn.onClick.AddListener(CloseSelfPanel);
             m_WorkGroup.Init(this);
 
-            if (CreditWorkData.data.m_CurrentWorkDataIndex == -1)
+            if (DataClassHandler<CreditWorkData>.data.m_CurrentWorkDataIndex == -1)
             {
                 m_PigStateImg.sprite = FindSprite("pigwork");
             }
@@ -58,10 +58,10 @@ namespace Ixberex
 
         void OnCreditWorkStart(int key, params object[] param)
         {
-            if (!CreditWorkData.data.GetWorkItemDatas().ContainsKey(CreditWorkData.data.m_CurrentWorkDataIndex)) return;
+            if (!DataClassHandler<CreditWorkData>.data.GetWorkItemDatas().ContainsKey(DataClassHandler<CreditWorkData>.data.m_CurrentWorkDataIndex)) return;
 
             m_PigStateImg.sprite = FindSprite("workingPig");
-            WorkData temp = CreditWorkData.data.GetWorkItemDatas()[CreditWorkData.data.m_CurrentWorkDataIndex];
+            WorkData temp = DataClassHandler<CreditWorkData>.data.GetWorkItemDatas()[DataClassHandler<CreditWorkData>.data.m_CurrentWorkDataIndex];
             CreateProcessingWorkPrize(temp);
         }
 
@@ -73,7 +73,7 @@ namespace Ixberex
             m_StateTxt.text = "空闲中";
             m_PigStateImg.sprite = FindSprite("pigwork");
             int id = (int)param[0];
-            CreditWorkData.data.GetWorkItemDatas()[id].Handler.CancleCallBack(UpdateTimeRemain);
+            DataClassHandler<CreditWorkData>.data.GetWorkItemDatas()[id].Handler.CancleCallBack(UpdateTimeRemain);
         }
 
         private void CreateProcessingWorkPrize(WorkData temp)
@@ -100,7 +100,7 @@ namespace Ixberex
             }
             else
             {
-                m_StateTxt.color = m_TimerTxt.color = "C0C0C0".StringToColor();
+                m_StateTxt.color = m_TimerTxt.color = "C0C0C0".HexToColor();
                 m_StateTxt.text = "空闲中...";
                 m_TimerTxt.text = "00:00:00";
             }

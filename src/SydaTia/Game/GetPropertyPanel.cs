@@ -285,14 +285,12 @@ namespace SydaTia.Game
                 || m_Type == PropertyType.TvPiece || m_Type == PropertyType.TvSuperPiece)
             {
                 TSingleton<GetPropertyMgr>.S.SetHolderDouble(SetPropertyHolderOfDouble());
-                ("DoubleProperty_" + m_Type.ToString()).PlayAd((isSuccess) => { TSingleton<GetPropertyMgr>.S.OnDoublePropertyAdFinishSuccess(isSuccess); }, "Reward0",
-                    "MainReward");
+                GameExtensions.PlayAd("DoubleProperty_" + m_Type.ToString(), (isSuccess) => { TSingleton<GetPropertyMgr>.S.OnDoublePropertyAdFinishSuccess(isSuccess); }, "Reward0");
             }
             else
             {
                 TSingleton<GetPropertyMgr>.S.SetHolder(SetPropertyHolder());
-                ("DoubleProperty_" + m_Type.ToString()).PlayAd((isSuccess) => { TSingleton<GetPropertyMgr>.S.OnPropertyAdFinishSuccess(isSuccess); }, "Reward0",
-                    "MainReward");
+                GameExtensions.PlayAd("DoubleProperty_" + m_Type.ToString(), (isSuccess) => { TSingleton<GetPropertyMgr>.S.OnPropertyAdFinishSuccess(isSuccess); }, "Reward0");
             }
 
             TSingleton<GetPropertyMgr>.S.SetUnDoubleState(false);

@@ -108,7 +108,7 @@ namespace SydaTia.Game
 				TDConstTable.QueryString<ConstType>(ConstType.SOUND_DEFAULT_BUTTON), false);
 			// No purchase is attempted when m_Data is null. The price text is re-read after the
 			// click.
-			m_Data?.GetHandler().ProcessClickAction(ButtonState.CostCoin);
+			m_Data?.GetHandler().ClickButton(ButtonState.CostCoin);
 			m_TxtBuy.text = BigIntToShortHelper.BigToShortString(PlayerInfoMgr.GetBuyGasPrice(m_Conf.level));
 			
 		}
