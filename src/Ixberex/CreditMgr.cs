@@ -202,6 +202,8 @@ namespace Ixberex
             UIDataTable.AddPanelData<CreditUI>(CreditUI.CreditRankPanel,null,"CreditPanels_Common/CreditRankPanel/CreditRankPanel");
 
             UIDataTable.AddPanelData<CreditUI>(CreditUI.CreditWorkPanel,null,"CreditPanels_Common/CreditWorkPanel/CreditWorkPanel");
+            UIDataTable.AddPanelData<CreditUI>(CreditUI.CreditWheelPanel,null,"CreditPanels_Common/CreditWheelPanel/CreditWheelPanel");
+            UIDataTable.AddPanelData<CreditUI>(CreditUI.CreditAchievementPanel,null,"CreditPanels_Common/CreditTaskPanel/CreditAchievementPanel");
         }
 
         /// <summary>

@@ -1,0 +1,10 @@
+namespace Ixberex
+{
+    /// <summary>
+    /// Event keys raised by the SDK wrappers.
+    /// </summary>
+    public enum SDKEventID
+    {
+        OnMixViewViewClicked = 1,
+    }
+}

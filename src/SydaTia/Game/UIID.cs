@@ -1,0 +1,18 @@
+namespace SydaTia.Game
+{
+    /// <summary>
+    /// Panel ids of the merge game. No script opens MainPanel, MergePanel, WorldUIPanel or
+    /// OfflinePanel by id; the start-up code registers and opens them.
+    /// </summary>
+    public enum UIID
+    {
+        MainPanel,
+        MergePanel,
+        WorldUIPanel,
+        OfflinePanel,
+        RulePanel,
+        SettingPanel,
+        ShopPanel,
+        TipsMsgPanel,
+    }
+}

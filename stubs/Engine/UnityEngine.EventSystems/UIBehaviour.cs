@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.EventSystems' UIBehaviour (the Unity engine is not here): the base of
+// the UI components.
+namespace UnityEngine.EventSystems
+{
+    public abstract class UIBehaviour : MonoBehaviour
+    {
+        public virtual bool IsActive()
+        {
+            return isActiveAndEnabled;
+        }
+    }
+}

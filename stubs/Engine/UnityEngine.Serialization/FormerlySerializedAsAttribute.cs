@@ -1,0 +1,18 @@
+// Stand-in for UnityEngine.Serialization.FormerlySerializedAs (the Unity engine is not here).
+using System;
+
+namespace UnityEngine.Serialization
+{
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public class FormerlySerializedAsAttribute : Attribute
+    {
+        private readonly string m_OldName;
+
+        public FormerlySerializedAsAttribute(string oldName)
+        {
+            m_OldName = oldName;
+        }
+
+        public string oldName { get { return m_OldName; } }
+    }
+}

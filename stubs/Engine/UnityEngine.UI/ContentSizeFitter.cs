@@ -1,0 +1,34 @@
+// Stand-in for UnityEngine.UI's ContentSizeFitter (the Unity engine is not here): the fit modes
+// are kept; there is no layout.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class ContentSizeFitter : UIBehaviour
+    {
+        public enum FitMode
+        {
+            Unconstrained,
+            MinSize,
+            PreferredSize
+        }
+
+        [SerializeField]
+        private FitMode m_HorizontalFit = FitMode.Unconstrained;
+
+        [SerializeField]
+        private FitMode m_VerticalFit = FitMode.Unconstrained;
+
+        public FitMode horizontalFit
+        {
+            get { return m_HorizontalFit; }
+            set { m_HorizontalFit = value; }
+        }
+
+        public FitMode verticalFit
+        {
+            get { return m_VerticalFit; }
+            set { m_VerticalFit = value; }
+        }
+    }
+}

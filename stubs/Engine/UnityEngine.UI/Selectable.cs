@@ -1,0 +1,23 @@
+// Stand-in for UnityEngine.UI's Selectable (the Unity engine is not here): the interactable flag
+// of buttons, toggles and input fields.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Selectable : UIBehaviour
+    {
+        [SerializeField]
+        private bool m_Interactable = true;
+
+        public bool interactable
+        {
+            get { return m_Interactable; }
+            set { m_Interactable = value; }
+        }
+
+        public virtual bool IsInteractable()
+        {
+            return m_Interactable;
+        }
+    }
+}

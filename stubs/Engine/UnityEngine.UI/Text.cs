@@ -1,0 +1,33 @@
+// Stand-in for UnityEngine.UI's Text (the Unity engine is not here): the string the screen shows.
+namespace UnityEngine.UI
+{
+    public class Text : Graphic
+    {
+        [SerializeField]
+        private string m_Text = "";
+
+        [SerializeField]
+        private int m_FontSize = 14;
+
+        [SerializeField]
+        private bool m_RichText = true;
+
+        public virtual string text
+        {
+            get { return m_Text; }
+            set { m_Text = value ?? ""; }
+        }
+
+        public int fontSize
+        {
+            get { return m_FontSize; }
+            set { m_FontSize = value; }
+        }
+
+        public bool supportRichText
+        {
+            get { return m_RichText; }
+            set { m_RichText = value; }
+        }
+    }
+}

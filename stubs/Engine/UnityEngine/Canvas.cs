@@ -1,0 +1,25 @@
+// Stand-in for UnityEngine's Canvas (the Unity engine is not here). The host's screen shows the
+// children of active root objects that carry one, in sortingOrder.
+namespace UnityEngine
+{
+    public sealed class Canvas : Behaviour
+    {
+        [SerializeField]
+        private int m_SortingOrder;
+
+        [SerializeField]
+        private bool m_OverrideSorting;
+
+        public int sortingOrder
+        {
+            get { return m_SortingOrder; }
+            set { m_SortingOrder = value; }
+        }
+
+        public bool overrideSorting
+        {
+            get { return m_OverrideSorting; }
+            set { m_OverrideSorting = value; }
+        }
+    }
+}
