@@ -4,6 +4,7 @@
 // that component, filled the same way); lists and arrays get 10 such children; Sprite fields a
 // blank sprite. A "<prefab>.prefab.json" next to it may add more children:
 // {"add":[{"under":"m_ToggleGroup","name":"Item","count":6,"components":["Toggle","MyItem"]}]}
+// and may list children that the prefab keeps inactive (templates): {"inactive":["m_Coin"]}
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -117,39 +118,56 @@ namespace UnityEngine.StandIn
             JsonDocumentOptions options = new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip };
             using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file), options))
             {
-                if (!doc.RootElement.TryGetProperty("add", out JsonElement adds))
+                if (doc.RootElement.TryGetProperty("add", out JsonElement adds))
                 {
-                    return;
+                    Add(root, file, adds);
                 }
-                foreach (JsonElement add in adds.EnumerateArray())
+                if (doc.RootElement.TryGetProperty("inactive", out JsonElement inactive))
                 {
-                    string under = add.TryGetProperty("under", out JsonElement u) ? u.GetString() : "";
-                    string name = add.TryGetProperty("name", out JsonElement n) ? n.GetString() : "Item";
-                    int count = add.TryGetProperty("count", out JsonElement k) ? k.GetInt32() : 1;
-                    Transform parent = string.IsNullOrEmpty(under) ? root.transform : root.transform.Find(under);
-                    if (parent == null)
+                    foreach (JsonElement path in inactive.EnumerateArray())
                     {
-                        Debug.LogError(file + ": no child '" + under + "' in placeholder " + root.name);
-                        continue;
-                    }
-                    for (int i = 0; i < count; i++)
-                    {
-                        GameObject child = new GameObject(name);
-                        child.transform.SetParentRaw(parent);
-                        if (!add.TryGetProperty("components", out JsonElement comps))
+                        Transform child = root.transform.Find(path.GetString());
+                        if (child == null)
                         {
+                            Debug.LogError(file + ": no child '" + path.GetString() + "' in placeholder " + root.name);
                             continue;
                         }
-                        foreach (JsonElement typeName in comps.EnumerateArray())
+                        child.gameObject.SetActive(false);
+                    }
+                }
+            }
+        }
+
+        private static void Add(GameObject root, string file, JsonElement adds)
+        {
+            foreach (JsonElement add in adds.EnumerateArray())
+            {
+                string under = add.TryGetProperty("under", out JsonElement u) ? u.GetString() : "";
+                string name = add.TryGetProperty("name", out JsonElement n) ? n.GetString() : "Item";
+                int count = add.TryGetProperty("count", out JsonElement k) ? k.GetInt32() : 1;
+                Transform parent = string.IsNullOrEmpty(under) ? root.transform : root.transform.Find(under);
+                if (parent == null)
+                {
+                    Debug.LogError(file + ": no child '" + under + "' in placeholder " + root.name);
+                    continue;
+                }
+                for (int i = 0; i < count; i++)
+                {
+                    GameObject child = new GameObject(name);
+                    child.transform.SetParentRaw(parent);
+                    if (!add.TryGetProperty("components", out JsonElement comps))
+                    {
+                        continue;
+                    }
+                    foreach (JsonElement typeName in comps.EnumerateArray())
+                    {
+                        Type type = TypeFinder.Find(typeName.GetString(), typeof(Component));
+                        if (type == null || type.IsAbstract)
                         {
-                            Type type = TypeFinder.Find(typeName.GetString(), typeof(Component));
-                            if (type == null || type.IsAbstract)
-                            {
-                                Debug.LogError(file + ": no component type '" + typeName.GetString() + "'");
-                                continue;
-                            }
-                            Fill(child.GetComponent(type) ?? child.AddComponent(type), new List<Type>());
+                            Debug.LogError(file + ": no component type '" + typeName.GetString() + "'");
+                            continue;
                         }
+                        Fill(child.GetComponent(type) ?? child.AddComponent(type), new List<Type>());
                     }
                 }
             }
