@@ -184,6 +184,7 @@ namespace Ixberex
             isShared = false;
             popBonusCount = dropBonusCount = bonusCount = 0;
             drawData.ResetDaily();
+            wheelData.ResetWheel();
             taskData.ResetTask();
             SetDataDirty();
         }

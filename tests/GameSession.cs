@@ -1,0 +1,111 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs the game as a player does: the server stand-in on a free loopback port and the start
+    /// program fed with commands, with a save folder of its own that lasts for the session.
+    /// </summary>
+    public sealed class GameSession : IDisposable
+    {
+        private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "mergecar-test-" + Guid.NewGuid().ToString("N"));
+        private readonly Process m_Server;
+        private readonly StringBuilder m_ServerLog = new StringBuilder();
+
+        public string GameLog { get; private set; } = "";
+
+        public string ServerLog
+        {
+            get { lock (m_ServerLog) { return m_ServerLog.ToString(); } }
+        }
+
+        public GameSession()
+        {
+            int port = FreePort();
+            string bin = AppContext.BaseDirectory;
+            CopyDir(Path.Combine(bin, "Resources"), Path.Combine(m_Dir, "Resources"));
+            string config = Path.Combine(m_Dir, "Resources", "Config", "CreditHttpConfig.json");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1:17800", "127.0.0.1:" + port));
+            Directory.CreateDirectory(Path.Combine(m_Dir, "save"));
+
+            m_Server = Start("Server.dll", $"--port {port} --sign-key local-sign-key --data \"{Path.Combine(bin, "data")}\"");
+            m_Server.OutputDataReceived += (s, e) => { if (e.Data != null) lock (m_ServerLog) { m_ServerLog.AppendLine(e.Data); } };
+            m_Server.BeginOutputReadLine();
+            m_Server.BeginErrorReadLine();
+            for (int i = 0; i < 100 && !ServerLog.Contains("listening"); i++)
+            {
+                Thread.Sleep(100);
+            }
+        }
+
+        /// <summary>
+        /// One start of the game: the commands, then end of input. Returns what the game printed.
+        /// </summary>
+        public string Run(params string[] commands)
+        {
+            using (Process player = Start("Player.dll", ""))
+            {
+                var err = new StringBuilder();
+                player.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (err) { err.AppendLine(e.Data); } };
+                player.BeginErrorReadLine();
+                player.StandardInput.Write(string.Join("\n", commands) + "\n");
+                player.StandardInput.Close();
+                string output = player.StandardOutput.ReadToEnd();
+                player.WaitForExit(120000);
+                lock (err) { GameLog = err.ToString(); }
+                return output;
+            }
+        }
+
+        private Process Start(string dll, string args)
+        {
+            var info = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, dll)}\" {args}")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                UseShellExecute = false,
+                StandardOutputEncoding = Encoding.UTF8,
+                StandardErrorEncoding = Encoding.UTF8,
+            };
+            info.Environment["UNITY_RESOURCES"] = Path.Combine(m_Dir, "Resources");
+            info.Environment["UNITY_PERSISTENT_DATA_PATH"] = Path.Combine(m_Dir, "save");
+            return Process.Start(info);
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private static void CopyDir(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string file in Directory.GetFiles(from))
+            {
+                File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+            }
+            foreach (string dir in Directory.GetDirectories(from))
+            {
+                CopyDir(dir, Path.Combine(to, Path.GetFileName(dir)));
+            }
+        }
+
+        public void Dispose()
+        {
+            try { m_Server.Kill(); m_Server.WaitForExit(5000); } catch (InvalidOperationException) { }
+            m_Server.Dispose();
+            try { Directory.Delete(m_Dir, true); } catch (IOException) { }
+        }
+    }
+}
