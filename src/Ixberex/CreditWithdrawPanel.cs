@@ -20,6 +20,7 @@ namespace Ixberex
         [SerializeField]          private CreditWithdrawSignGroup       m_SignGroup;
         [SerializeField]          private Text                     m_TxtInviteCode;
         [SerializeField]          private Button                   m_BtnCopyInviteCode;
+        [SerializeField] private Button m_BtnReport;
 
         [SerializeField] private NetImageView m_ImgPortrait;
 
@@ -40,6 +41,7 @@ namespace Ixberex
             m_BtnWithdraw.onClick.AddListener(OnClickWithdraw);
             m_BtnBind.onClick.AddListener(OnClickBind);
             m_BtnCopyInviteCode.onClick.AddListener(OnClickCopyCode);
+            m_BtnReport.onClick.AddListener(OnClickReport);
 
             UpdateWithDrawWayUI(); //更新绑定UI
 
@@ -225,6 +227,11 @@ namespace Ixberex
                         return;
                     }
         
+                    if (!m_CanWithdraw)
+                    {
+                        UIMgr.S.OpenTopPanel<CreditUI>(CreditUI.CreditWithdrawConfirmPanel, null, m_CurItem.missionId);
+                        return;
+                    }
                     UIMgr.S.OpenTopPanel<CreditUI>(CreditUI.CreditWithdrawCommitPanel, null, m_CurItem.missionId, m_CurItem.needPt);
                 }
                 else

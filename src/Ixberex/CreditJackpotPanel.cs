@@ -1,0 +1,143 @@
+using SydaTia.Game;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Ixberex
+{
+    /// <summary>
+    /// Jackpot activity: the draw slots (CreditDrawGroup), the prizes made of pieces
+    /// (CreditMyPrizeGroup) and the draw chances left. A draw spends one chance; the draw group
+    /// gives it back when the reward request times out.
+    /// </summary>
+    public class CreditJackpotPanel : AbstractPanel
+    {
+        [SerializeField] private CreditDrawGroup    m_DrawGroup;
+        [SerializeField] private CreditMyPrizeGroup m_PrizeGroup;
+        [SerializeField] private Text               m_TxtChance;
+        [SerializeField] private Button             m_BtnDraw;
+        [SerializeField] private Button             m_BtnBack;
+
+        private bool m_GroupsInited;
+
+        #region -OnUIInit 页面初始化-Start-
+
+        protected override void OnUIInit()
+        {
+            m_BtnDraw.onClick.AddListener(OnClickDraw);
+            m_BtnBack.onClick.AddListener(OnClickBack);
+        }
+
+        #endregion -OnUIInit 页面初始化-End-
+
+        #region -OnPanelOpen 页面打开-Start-
+
+        protected override void OnPanelOpen(params object[] args)
+        {
+            if (!m_GroupsInited)
+            {
+                m_GroupsInited = true;
+                m_DrawGroup.Init(this);
+                HideUnusedSlots();
+                HideUnusedPrizes();
+                m_PrizeGroup.Init();
+            }
+
+            // Registered after the draw group's own handlers, so the chances show after the
+            // group has given a timed-out draw back.
+            RegisterEvent(CreditEventID.OnCreditRequestTimeout, UpdateChance);
+            RegisterEvent(CreditEventID.OnJackPotActDone, UpdateChance);
+            UpdateChance(0);
+        }
+
+        /// <summary>
+        /// Slots past the jackpot rows get no item and stay hidden.
+        /// </summary>
+        private void HideUnusedSlots()
+        {
+            CreditDrawItemBase[] slots = m_DrawGroup.GetComponentsInChildren<CreditDrawItemBase>();
+            for (int i = 0; i < slots.Length; i++)
+            {
+                if (slots[i].GetData() == null)
+                {
+                    slots[i].gameObject.SetActive(false);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The prize group shows one prize per creditPrize row; views past the rows stay hidden.
+        /// </summary>
+        private void HideUnusedPrizes()
+        {
+            CreditActPrizeItemBase[] prizes = m_PrizeGroup.GetComponentsInChildren<CreditActPrizeItemBase>();
+            for (int i = TDCreditPrizeTable.count; i < prizes.Length; i++)
+            {
+                prizes[i].gameObject.SetActive(false);
+            }
+        }
+
+        #endregion -OnPanelOpen 页面打开-End-
+
+        #region -UpdateXXX 更新界面事件处理-Start-
+
+        private void UpdateChance(int key, params object[] args)
+        {
+            m_TxtChance.text = $"剩余抽奖次数:{DataClassHandler<CreditJackpotData>.data.m_DrawCount}";
+        }
+
+        private void UpdatePrizes()
+        {
+            for (int i = 0; i < m_PrizeGroup.m_PrizeItemArray.Length; i++)
+            {
+                m_PrizeGroup.m_PrizeItemArray[i].InitItem(TDCreditPrizeTable.dataList[i].id);
+            }
+        }
+
+        #endregion -UpdateXXX 更新界面事件处理-End-
+
+        #region -OnClickXXX 事件处理-Start-
+
+        private void OnClickDraw()
+        {
+            if (!m_DrawGroup.IsDrawStop())
+            {
+                FloatMessage.S.ShowMsg("正在抽奖中,请稍候");
+                return;
+            }
+
+            CreditJackpotData data = DataClassHandler<CreditJackpotData>.data;
+            if (data.m_DrawCount <= 0)
+            {
+                FloatMessage.S.ShowMsg("抽奖次数已用完");
+                return;
+            }
+
+            data.AddDrawnCount(-1);
+            data.m_CurrentDrawnCount++;
+            data.SetDataDirty();
+            UpdateChance(0);
+            m_DrawGroup.StartDraw(OnDrawEnd);
+        }
+
+        private void OnDrawEnd()
+        {
+            UpdateChance(0);
+            UpdatePrizes();
+        }
+
+        private void OnClickBack()
+        {
+            // A running draw ends with its reward popup; the panel stays until then.
+            if (!m_DrawGroup.IsDrawStop()) return;
+            CloseSelfPanel();
+        }
+
+        #endregion -OnClickXXX 事件处理-End-
+
+        public override BackKeyCodeResult OnBackKeyDown()
+        {
+            OnClickBack();
+            return BackKeyCodeResult.PROCESS_AND_BLOCK;
+        }
+    }
+}
