@@ -32,7 +32,6 @@ namespace Tests
             CopyDir(Path.Combine(bin, "Resources"), Path.Combine(m_Dir, "Resources"));
             string config = Path.Combine(m_Dir, "Resources", "Config", "CreditHttpConfig.json");
             File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1:17800", "127.0.0.1:" + port));
-            Directory.CreateDirectory(Path.Combine(m_Dir, "save"));
 
             m_Server = Start("Server.dll", $"--port {port} --sign-key local-sign-key --data \"{Path.Combine(bin, "data")}\"");
             m_Server.OutputDataReceived += (s, e) => { if (e.Data != null) lock (m_ServerLog) { m_ServerLog.AppendLine(e.Data); } };
@@ -49,7 +48,15 @@ namespace Tests
         /// </summary>
         public string Run(params string[] commands)
         {
-            using (Process player = Start("Player.dll", ""))
+            return RunAs("save", commands);
+        }
+
+        /// <summary>
+        /// One start of the game on another device: its own save folder, the same server.
+        /// </summary>
+        public string RunAs(string device, params string[] commands)
+        {
+            using (Process player = Start("Player.dll", "", device))
             {
                 var err = new StringBuilder();
                 player.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (err) { err.AppendLine(e.Data); } };
@@ -63,7 +70,7 @@ namespace Tests
             }
         }
 
-        private Process Start(string dll, string args)
+        private Process Start(string dll, string args, string device = "save")
         {
             var info = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, dll)}\" {args}")
             {
@@ -75,7 +82,7 @@ namespace Tests
                 StandardErrorEncoding = Encoding.UTF8,
             };
             info.Environment["UNITY_RESOURCES"] = Path.Combine(m_Dir, "Resources");
-            info.Environment["UNITY_PERSISTENT_DATA_PATH"] = Path.Combine(m_Dir, "save");
+            info.Environment["UNITY_PERSISTENT_DATA_PATH"] = Path.Combine(m_Dir, device);
             return Process.Start(info);
         }
 

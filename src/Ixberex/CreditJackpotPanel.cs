@@ -37,8 +37,6 @@ namespace Ixberex
             {
                 m_GroupsInited = true;
                 m_DrawGroup.Init(this);
-                HideUnusedSlots();
-                HideUnusedPrizes();
                 m_PrizeGroup.Init();
             }
 
@@ -47,33 +45,6 @@ namespace Ixberex
             RegisterEvent(CreditEventID.OnCreditRequestTimeout, UpdateChance);
             RegisterEvent(CreditEventID.OnJackPotActDone, UpdateChance);
             UpdateChance(0);
-        }
-
-        /// <summary>
-        /// Slots past the jackpot rows get no item and stay hidden.
-        /// </summary>
-        private void HideUnusedSlots()
-        {
-            CreditDrawItemBase[] slots = m_DrawGroup.GetComponentsInChildren<CreditDrawItemBase>();
-            for (int i = 0; i < slots.Length; i++)
-            {
-                if (slots[i].GetData() == null)
-                {
-                    slots[i].gameObject.SetActive(false);
-                }
-            }
-        }
-
-        /// <summary>
-        /// The prize group shows one prize per creditPrize row; views past the rows stay hidden.
-        /// </summary>
-        private void HideUnusedPrizes()
-        {
-            CreditActPrizeItemBase[] prizes = m_PrizeGroup.GetComponentsInChildren<CreditActPrizeItemBase>();
-            for (int i = TDCreditPrizeTable.count; i < prizes.Length; i++)
-            {
-                prizes[i].gameObject.SetActive(false);
-            }
         }
 
         #endregion -OnPanelOpen 页面打开-End-

@@ -4,7 +4,10 @@
 // that component, filled the same way); lists and arrays get 10 such children; Sprite fields a
 // blank sprite. A "<prefab>.prefab.json" next to it may add more children:
 // {"add":[{"under":"m_ToggleGroup","name":"Item","count":6,"components":["Toggle","MyItem"]}]}
-// and may list children that the prefab keeps inactive (templates): {"inactive":["m_Coin"]}
+// may list children that the prefab keeps inactive (templates): {"inactive":["m_Coin"]}, and may
+// give a list field its own length: {"lists":{"m_Group/m_Items":8}} (field path from the root),
+// and may make field children separate prefab assets that the field refers to, as a prefab
+// reference in Unity: {"assets":["m_Group/m_Prefab"]}.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,16 +21,19 @@ namespace UnityEngine.StandIn
     {
         private const int MaxDepth = 6;
         private const int ListCount = 10;
+        private static readonly Dictionary<string, int> s_ListCounts = new Dictionary<string, int>();
 
         public static GameObject Build(string prefabName, Type behaviour, string additionsFile)
         {
             using (Scene.BuildingAssets())
             {
                 GameObject root = new GameObject(prefabName);
+                ReadListCounts(additionsFile);
                 if (behaviour != null)
                 {
                     Fill(root.AddComponent(behaviour), new List<Type>());
                 }
+                s_ListCounts.Clear();
                 if (additionsFile != null && File.Exists(additionsFile))
                 {
                     AddChildren(root, additionsFile);
@@ -58,8 +64,12 @@ namespace UnityEngine.StandIn
                     {
                         continue;
                     }
-                    IList list = ft.IsArray ? Array.CreateInstance(element, ListCount) : (IList)Activator.CreateInstance(ft);
-                    for (int i = 0; i < ListCount; i++)
+                    if (!s_ListCounts.TryGetValue(FieldPath(c.transform, f.Name), out int count))
+                    {
+                        count = ListCount;
+                    }
+                    IList list = ft.IsArray ? Array.CreateInstance(element, count) : (IList)Activator.CreateInstance(ft);
+                    for (int i = 0; i < count; i++)
                     {
                         object item = Make(c.gameObject, f.Name, element, path);
                         if (ft.IsArray)
@@ -79,6 +89,34 @@ namespace UnityEngine.StandIn
                 }
             }
             path.RemoveAt(path.Count - 1);
+        }
+
+        private static string FieldPath(Transform owner, string field)
+        {
+            for (; owner.parent != null; owner = owner.parent)
+            {
+                field = owner.name + "/" + field;
+            }
+            return field;
+        }
+
+        private static void ReadListCounts(string file)
+        {
+            s_ListCounts.Clear();
+            if (file == null || !File.Exists(file))
+            {
+                return;
+            }
+            using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
+            {
+                if (doc.RootElement.TryGetProperty("lists", out JsonElement lists))
+                {
+                    foreach (JsonProperty p in lists.EnumerateObject())
+                    {
+                        s_ListCounts[p.Name] = p.Value.GetInt32();
+                    }
+                }
+            }
         }
 
         // GameObject, Transform, concrete component types (not the bare base classes), Sprite.
@@ -122,20 +160,34 @@ namespace UnityEngine.StandIn
                 {
                     Add(root, file, adds);
                 }
-                if (doc.RootElement.TryGetProperty("inactive", out JsonElement inactive))
+                foreach (Transform child in Children(root, file, doc.RootElement, "inactive"))
                 {
-                    foreach (JsonElement path in inactive.EnumerateArray())
-                    {
-                        Transform child = root.transform.Find(path.GetString());
-                        if (child == null)
-                        {
-                            Debug.LogError(file + ": no child '" + path.GetString() + "' in placeholder " + root.name);
-                            continue;
-                        }
-                        child.gameObject.SetActive(false);
-                    }
+                    child.gameObject.SetActive(false);
+                }
+                foreach (Transform child in Children(root, file, doc.RootElement, "assets"))
+                {
+                    child.SetParentRaw(null);
                 }
             }
+        }
+
+        private static List<Transform> Children(GameObject root, string file, JsonElement doc, string key)
+        {
+            List<Transform> children = new List<Transform>();
+            if (doc.TryGetProperty(key, out JsonElement paths))
+            {
+                foreach (JsonElement path in paths.EnumerateArray())
+                {
+                    Transform child = root.transform.Find(path.GetString());
+                    if (child == null)
+                    {
+                        Debug.LogError(file + ": no child '" + path.GetString() + "' in placeholder " + root.name);
+                        continue;
+                    }
+                    children.Add(child);
+                }
+            }
+            return children;
         }
 
         private static void Add(GameObject root, string file, JsonElement adds)
