@@ -20,6 +20,14 @@ namespace Tests
 
         public string GameLog { get; private set; } = "";
 
+        /// <summary>
+        /// Where the main device keeps its saved data.
+        /// </summary>
+        public string SaveFolder
+        {
+            get { return Path.Combine(m_Dir, "save"); }
+        }
+
         public string ServerLog
         {
             get { lock (m_ServerLog) { return m_ServerLog.ToString(); } }
