@@ -236,5 +236,18 @@ namespace Tests
                 Assert.Contains("MainPanel/m_TxtCoins  Text \"金币: 3050\"", screen);
             }
         }
+
+        [Fact]
+        public void WithoutTheServerTheClaimReportsANetworkError()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 4");
+                game.StopServer();
+                string screen = game.Run("wait 1", "click MainPanel/m_BtnSign", "wait 0.5", "click " + SignDay1, "wait 6", "show");
+                Assert.Contains("CreditCommonPopPanel/m_TxtMsg  Text \"网络请求超时，请重试\"", screen);
+                Assert.Contains("网络连接失败,请检查网络", game.GameLog);
+            }
+        }
     }
 }

@@ -78,6 +78,15 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// The server goes away, as when the network is down.
+        /// </summary>
+        public void StopServer()
+        {
+            m_Server.Kill();
+            m_Server.WaitForExit(5000);
+        }
+
         private Process Start(string dll, string args, string device = "save")
         {
             var info = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, dll)}\" {args}")
@@ -118,7 +127,10 @@ namespace Tests
 
         public void Dispose()
         {
-            try { m_Server.Kill(); m_Server.WaitForExit(5000); } catch (InvalidOperationException) { }
+            if (!m_Server.HasExited)
+            {
+                StopServer();
+            }
             m_Server.Dispose();
             try { Directory.Delete(m_Dir, true); } catch (IOException) { }
         }
