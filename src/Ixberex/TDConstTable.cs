@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using SydaTia.Game;
 
 namespace Ixberex
 {
@@ -23,11 +24,11 @@ namespace Ixberex
 			m_Values.Clear();
 			DataStreamReader dataReader = new DataStreamReader(fileData);
 			int rowCount = dataReader.GetRowCount();
-			int[] fieldIndex = dataReader.GetFieldIndex(TDConst.GetFieldHeadIndex());
+			int[] fieldIndex = dataReader.GetFieldIndex(TDCreditConst.GetFieldHeadIndex());
 
 			for (int i = 0; i < rowCount; ++i)
 			{
-				TDConst row = new TDConst();
+				TDCreditConst row = new TDCreditConst();
 				row.ReadRow(dataReader, fieldIndex);
 				if (string.IsNullOrEmpty(row.key))
 				{

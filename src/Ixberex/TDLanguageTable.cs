@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using SydaTia.Game;
 
 namespace Ixberex
 {
@@ -23,11 +24,11 @@ namespace Ixberex
 			m_Texts.Clear();
 			DataStreamReader dataReader = new DataStreamReader(fileData);
 			int rowCount = dataReader.GetRowCount();
-			int[] fieldIndex = dataReader.GetFieldIndex(TDLanguage.GetFieldHeadIndex());
+			int[] fieldIndex = dataReader.GetFieldIndex(TDCreditLanguage.GetFieldHeadIndex());
 
 			for (int i = 0; i < rowCount; ++i)
 			{
-				TDLanguage row = new TDLanguage();
+				TDCreditLanguage row = new TDCreditLanguage();
 				row.ReadRow(dataReader, fieldIndex);
 				if (string.IsNullOrEmpty(row.key))
 				{

@@ -1,5 +1,5 @@
 // Stand-in for the game server and the remote-config server: the command-line start.
-// Usage: Server --port <n> --sign-key <key> [--data <dir>]
+// Usage: Server --port <n> --sign-key <key> [--data <dir>] [--state <file>]
 using System;
 using System.IO;
 using System.Net;
@@ -15,6 +15,7 @@ namespace ServerStandIn
             int port = 0;
             string signKey = null;
             string dataDir = Path.Combine(AppContext.BaseDirectory, "data");
+            string stateFile = null;
 
             for (int i = 0; i < args.Length; i++)
             {
@@ -39,6 +40,9 @@ namespace ServerStandIn
                     case "--data":
                         dataDir = value;
                         break;
+                    case "--state":
+                        stateFile = value;
+                        break;
                     default:
                         return Usage("unknown argument " + name);
                 }
@@ -53,9 +57,9 @@ namespace ServerStandIn
             var server = new StandInServer();
             try
             {
-                server.Start(port, signKey, dataDir);
+                server.Start(port, signKey, dataDir, stateFile);
             }
-            catch (Exception e) when (e is HttpListenerException || e is IOException || e is InvalidDataException)
+            catch (Exception e) when (e is HttpListenerException || e is IOException || e is InvalidDataException || e is System.Text.Json.JsonException)
             {
                 Console.Error.WriteLine("[server] cannot start: " + e.Message);
                 return 1;
@@ -80,7 +84,7 @@ namespace ServerStandIn
         static int Usage(string problem)
         {
             Console.Error.WriteLine("[server] " + problem);
-            Console.Error.WriteLine("usage: Server --port <n> --sign-key <key> [--data <dir>]");
+            Console.Error.WriteLine("usage: Server --port <n> --sign-key <key> [--data <dir>] [--state <file>]");
             return 2;
         }
     }

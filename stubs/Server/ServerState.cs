@@ -1,8 +1,12 @@
-// Stand-in for the game server: everything it remembers, in memory only (lost when it stops).
+// Stand-in for the game server: everything it remembers, in memory while it runs; a state file
+// (optional) keeps the users from one run to the next.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Serialization;
 
 namespace ServerStandIn
 {
@@ -15,6 +19,49 @@ namespace ServerStandIn
         int m_UserSeq;
         int m_RecordSeq;
         int m_WithdrawSeq;
+
+        static readonly JsonSerializerOptions s_FileOptions = new JsonSerializerOptions
+        {
+            IncludeFields = true,
+            PreferredObjectCreationHandling = JsonObjectCreationHandling.Populate,
+        };
+
+        /// <summary>What the state file holds.</summary>
+        class Snapshot
+        {
+            public List<UserAccount> Users = new List<UserAccount>();
+            public int UserSeq;
+            public int RecordSeq;
+            public int WithdrawSeq;
+        }
+
+        /// <summary>The state that the file keeps, or an empty state when there is no file.</summary>
+        public static ServerState Load(string file)
+        {
+            var state = new ServerState();
+            if (file != null && File.Exists(file))
+            {
+                Snapshot snapshot = JsonSerializer.Deserialize<Snapshot>(File.ReadAllText(file), s_FileOptions);
+                snapshot.Users.ForEach(u => state.m_Users.Add(u.Id, u));
+                state.m_UserSeq = snapshot.UserSeq;
+                state.m_RecordSeq = snapshot.RecordSeq;
+                state.m_WithdrawSeq = snapshot.WithdrawSeq;
+            }
+            return state;
+        }
+
+        public void Save(string file)
+        {
+            var snapshot = new Snapshot
+            {
+                Users = m_Users.Values.ToList(),
+                UserSeq = m_UserSeq,
+                RecordSeq = m_RecordSeq,
+                WithdrawSeq = m_WithdrawSeq,
+            };
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file)));
+            File.WriteAllText(file, JsonSerializer.Serialize(snapshot, s_FileOptions));
+        }
 
         /// <summary>Every request that reads or changes the state holds this lock.</summary>
         public object Sync { get; } = new object();

@@ -19,10 +19,14 @@ namespace ServerStandIn
         Task m_AcceptLoop;
         string m_SignKey;
         ServerState m_State;
+        string m_StateFile;
         RemoteConfEndpoints m_RemoteConf;
 
-        /// <summary>Loads the data files and starts answering on http://127.0.0.1:port/ (returns once listening).</summary>
-        public void Start(int port, string signKey, string dataDir)
+        /// <summary>
+        /// Loads the data files (and the users of an earlier run from stateFile, when given) and
+        /// starts answering on http://127.0.0.1:port/ (returns once listening).
+        /// </summary>
+        public void Start(int port, string signKey, string dataDir, string stateFile = null)
         {
             if (m_Listener != null)
             {
@@ -35,7 +39,8 @@ namespace ServerStandIn
 
             ServerData data = ServerData.Load(dataDir);
             m_SignKey = signKey;
-            m_State = new ServerState();
+            m_State = ServerState.Load(stateFile);
+            m_StateFile = stateFile;
             m_RemoteConf = new RemoteConfEndpoints(data.RemoteConf);
 
             var users = new UserEndpoints(m_State, port);
@@ -67,7 +72,7 @@ namespace ServerStandIn
             m_AcceptLoop = Task.Run(() => AcceptLoop(listener));
         }
 
-        /// <summary>Stops listening; the in-memory state is dropped.</summary>
+        /// <summary>Stops listening; the state goes to the state file when one was given, else it is dropped.</summary>
         public void Stop()
         {
             HttpListener listener = m_Listener;
@@ -86,6 +91,13 @@ namespace ServerStandIn
             }
             m_AcceptLoop?.Wait(TimeSpan.FromSeconds(5));
             m_AcceptLoop = null;
+            if (m_StateFile != null)
+            {
+                lock (m_State.Sync)
+                {
+                    m_State.Save(m_StateFile);
+                }
+            }
         }
 
         async Task AcceptLoop(HttpListener listener)
