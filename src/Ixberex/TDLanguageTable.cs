@@ -24,11 +24,11 @@ namespace Ixberex
 			m_Texts.Clear();
 			DataStreamReader dataReader = new DataStreamReader(fileData);
 			int rowCount = dataReader.GetRowCount();
-			int[] fieldIndex = dataReader.GetFieldIndex(TDCreditLanguage.GetFieldHeadIndex());
+			int[] fieldIndex = dataReader.GetFieldIndex(TDCreditConst.GetFieldHeadIndex());
 
 			for (int i = 0; i < rowCount; ++i)
 			{
-				TDCreditLanguage row = new TDCreditLanguage();
+				TDCreditConst row = new TDCreditConst();
 				row.ReadRow(dataReader, fieldIndex);
 				if (string.IsNullOrEmpty(row.key))
 				{

@@ -9,7 +9,7 @@ namespace SydaTia.Game
 	public static class TDCreditLanguageTable
 	{
 		private static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "creditLanguage");
-		private static Dictionary<string, TDCreditLanguage> m_DataCache = new Dictionary<string, TDCreditLanguage>();
+		private static Dictionary<string, TDCreditConst> m_DataCache = new Dictionary<string, TDCreditConst>();
 
 		public static TDTableMetaData GetLanguageMetaData()
 		{
@@ -21,11 +21,11 @@ namespace SydaTia.Game
 			m_DataCache.Clear();
 			DataStreamReader dataReader = new DataStreamReader(fileData);
 			int rowCount = dataReader.GetRowCount();
-			int[] fieldIndex = dataReader.GetFieldIndex(TDCreditLanguage.GetFieldHeadIndex());
+			int[] fieldIndex = dataReader.GetFieldIndex(TDCreditConst.GetFieldHeadIndex());
 
 			for (int i = 0; i < rowCount; ++i)
 			{
-				TDCreditLanguage memberInstance = new TDCreditLanguage();
+				TDCreditConst memberInstance = new TDCreditConst();
 				memberInstance.ReadRow(dataReader, fieldIndex);
 				OnAddRow(memberInstance);
 			}
@@ -33,7 +33,7 @@ namespace SydaTia.Game
 			Log.i(string.Format("Parse Success TDCreditLanguage"));
 		}
 
-		private static void OnAddRow(TDCreditLanguage memberInstance)
+		private static void OnAddRow(TDCreditConst memberInstance)
 		{
 			string key = memberInstance.key;
 			if (string.IsNullOrEmpty(key) || m_DataCache.ContainsKey(key))
