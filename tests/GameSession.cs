@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 
 namespace Tests
@@ -49,6 +50,35 @@ namespace Tests
             {
                 Thread.Sleep(100);
             }
+        }
+
+        /// <summary>
+        /// Changes this session's copy of a data table (under Resources/Data) before a start.
+        /// </summary>
+        public void EditData(string table, string from, string to)
+        {
+            string file = Path.Combine(m_Dir, "Resources", "Data", table + ".txt");
+            string text = File.ReadAllText(file);
+            if (!text.Contains(from))
+            {
+                throw new ArgumentException(table + " has no '" + from + "'");
+            }
+            File.WriteAllText(file, text.Replace(from, to));
+        }
+
+        /// <summary>
+        /// Changes a saved data file of the main device between starts: each match of the pattern
+        /// is replaced.
+        /// </summary>
+        public void EditSave(string file, string pattern, string replacement)
+        {
+            string path = Path.Combine(SaveFolder, file + ".json");
+            string text = File.ReadAllText(path);
+            if (!Regex.IsMatch(text, pattern))
+            {
+                throw new ArgumentException(file + " has no match of '" + pattern + "'");
+            }
+            File.WriteAllText(path, Regex.Replace(text, pattern, replacement));
         }
 
         /// <summary>

@@ -45,6 +45,7 @@ namespace Ixberex
             UIMgr.S.OpenPanel(UIID.MergePanel);
             UIMgr.S.OpenPanel(UIID.WorldUIPanel);
             UIMgr.S.OpenPanel(UIID.MainPanel);
+            CreditMgr.S.ShowEntryUI();
             TSingleton<DropCoinMgr>.S.StartDrop();
             if (offlineSeconds >= OFFLINE_MIN_SECONDS)
             {

@@ -5,17 +5,25 @@ namespace Ixberex
 {
     /// <summary>
     /// Today's drop draws (golden egg and lucky draw), saved in CreditLocalData: how many were
-    /// given and how often each TDCreditDrawRule row came up.
+    /// given, how many eggs were broken and how often each TDCreditDrawRule row came up.
     /// </summary>
     public class CreditDrawData : DataDirtyHandler
     {
         public int dailyCount;
+
+        public int breakCount;
 
         public List<CreditDrawRecord> lstRecords = new List<CreditDrawRecord>();
 
         public void AddDailyCount()
         {
             dailyCount++;
+            SetDataDirty();
+        }
+
+        public void AddBreakCount()
+        {
+            breakCount++;
             SetDataDirty();
         }
 
@@ -55,6 +63,7 @@ namespace Ixberex
         public void ResetDaily()
         {
             dailyCount = 0;
+            breakCount = 0;
             lstRecords = new List<CreditDrawRecord>();
             SetDataDirty();
         }

@@ -176,6 +176,7 @@ namespace Ixberex
         /// </summary>
         void RegisterCreditsPanel_Common()
         {
+            UIDataTable.AddPanelData<CreditUI>(CreditUI.CreditTopEntryPanel,null,"CreditPanels_Common/CreditTopEntryPanel/CreditTopEntryPanel");
             UIDataTable.AddPanelData<CreditUI>(CreditUI.CreditDrawPanel,null,"CreditPanels_Common/CreditDrawPanel/CreditDrawPanel");
             UIDataTable.AddPanelData<CreditUI>(CreditUI.CreditBreakEggPanel,null,"CreditPanels_Common/CreditBreakEggPanel/CreditBreakEggPanel");
             UIDataTable.AddPanelData<CreditUI>(CreditUI.CreditServerConnectPanel,null,"CreditPanels_Common/CreditServerConnectPanel/CreditServerConnectPanel");

@@ -4,6 +4,7 @@
 // that component, filled the same way); lists and arrays get 10 such children; Sprite fields a
 // blank sprite. A "<prefab>.prefab.json" next to it may add more children:
 // {"add":[{"under":"m_ToggleGroup","name":"Item","count":6,"components":["Toggle","MyItem"]}]}
+// may give field children more components: {"components":{"m_ObjItemBase":["MyItem"]}},
 // may list children that the prefab keeps inactive (templates): {"inactive":["m_Coin"]}, and may
 // give a list field its own length: {"lists":{"m_Group/m_Items":8}} (field path from the root),
 // and may make field children separate prefab assets that the field refers to, as a prefab
@@ -160,6 +161,19 @@ namespace UnityEngine.StandIn
                 {
                     Add(root, file, adds);
                 }
+                if (doc.RootElement.TryGetProperty("components", out JsonElement fields))
+                {
+                    foreach (JsonProperty field in fields.EnumerateObject())
+                    {
+                        Transform child = root.transform.Find(field.Name);
+                        if (child == null)
+                        {
+                            Debug.LogError(file + ": no child '" + field.Name + "' in placeholder " + root.name);
+                            continue;
+                        }
+                        AddComponents(child.gameObject, file, field.Value);
+                    }
+                }
                 foreach (Transform child in Children(root, file, doc.RootElement, "inactive"))
                 {
                     child.gameObject.SetActive(false);
@@ -207,21 +221,25 @@ namespace UnityEngine.StandIn
                 {
                     GameObject child = new GameObject(name);
                     child.transform.SetParentRaw(parent);
-                    if (!add.TryGetProperty("components", out JsonElement comps))
+                    if (add.TryGetProperty("components", out JsonElement comps))
                     {
-                        continue;
-                    }
-                    foreach (JsonElement typeName in comps.EnumerateArray())
-                    {
-                        Type type = TypeFinder.Find(typeName.GetString(), typeof(Component));
-                        if (type == null || type.IsAbstract)
-                        {
-                            Debug.LogError(file + ": no component type '" + typeName.GetString() + "'");
-                            continue;
-                        }
-                        Fill(child.GetComponent(type) ?? child.AddComponent(type), new List<Type>());
+                        AddComponents(child, file, comps);
                     }
                 }
+            }
+        }
+
+        private static void AddComponents(GameObject child, string file, JsonElement comps)
+        {
+            foreach (JsonElement typeName in comps.EnumerateArray())
+            {
+                Type type = TypeFinder.Find(typeName.GetString(), typeof(Component));
+                if (type == null || type.IsAbstract)
+                {
+                    Debug.LogError(file + ": no component type '" + typeName.GetString() + "'");
+                    continue;
+                }
+                Fill(child.GetComponent(type) ?? child.AddComponent(type), new List<Type>());
             }
         }
     }
