@@ -1,4 +1,5 @@
 using SydaTia.Game;
+using UnityEngine;
 
 namespace Ixberex
 {
@@ -45,6 +46,7 @@ namespace Ixberex
             UIMgr.S.OpenPanel(UIID.MergePanel);
             UIMgr.S.OpenPanel(UIID.WorldUIPanel);
             UIMgr.S.OpenPanel(UIID.MainPanel);
+            UIMgr.S.OpenPanel(UIID.TopPanel);
             CreditMgr.S.ShowEntryUI();
             TSingleton<DropCoinMgr>.S.StartDrop();
             if (offlineSeconds >= OFFLINE_MIN_SECONDS)
@@ -63,6 +65,18 @@ namespace Ixberex
             UIDataTable.AddPanelData<UIID>(UIID.SettingPanel, null, "UI/Panels/SettingPanel");
             UIDataTable.AddPanelData<UIID>(UIID.ShopPanel, null, "UI/Panels/ShopPanel");
             UIDataTable.AddPanelData<UIID>(UIID.TipsMsgPanel, null, "UI/Panels/TipsPanel/TipsMsgPanel");
+            UIDataTable.AddPanelData<UIID>(UIID.TopPanel, null, "UI/Panels/TopPanel");
+        }
+
+        /// <summary>
+        /// The back key (Android's back button): what no tip or panel takes asks whether to quit.
+        /// </summary>
+        void Update()
+        {
+            if (Input.GetKeyDown(KeyCode.Escape) && !UIMgr.S.OnBackKeyDown())
+            {
+                TSingleton<TipsMgr>.S.ShowTipsMsg(TipsType.Back);
+            }
         }
 
         void OnApplicationQuit()

@@ -66,15 +66,15 @@ namespace Ixberex
         /// <summary>
         /// Calls every handler of the key with (int)key and the arguments. Handlers may register or
         /// unregister while this runs: the call goes over a copy, and a handler removed meanwhile
-        /// is skipped.
+        /// is skipped. Returns whether the key had a handler.
         /// </summary>
-        public void Send<T>(T key, params object[] param) where T : IConvertible
+        public bool Send<T>(T key, params object[] param) where T : IConvertible
         {
             KeyValuePair<Type, int> id = MakeKey(key);
             List<OnEvent> list;
             if (!m_Handlers.TryGetValue(id, out list))
             {
-                return;
+                return false;
             }
 
             OnEvent[] handlers = list.ToArray();
@@ -85,6 +85,7 @@ namespace Ixberex
                     handlers[i](id.Value, param);
                 }
             }
+            return handlers.Length > 0;
         }
 
         private static KeyValuePair<Type, int> MakeKey<T>(T key) where T : IConvertible

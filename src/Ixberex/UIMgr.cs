@@ -83,6 +83,29 @@ namespace Ixberex
             return (T)Convert.ChangeType(id, typeof(T));
         }
 
+        /// <summary>
+        /// The back key: EngineEventID.BackKeyDown goes to its listeners (the tips above every
+        /// panel); with none, the open panels from the top down are offered OnBackKeyDown until
+        /// one takes it. Returns whether anything took the key.
+        /// </summary>
+        public bool OnBackKeyDown()
+        {
+            if (TSingleton<EventSystem>.S.Send(EngineEventID.BackKeyDown))
+            {
+                return true;
+            }
+
+            List<AbstractPanel> ordered = GetOrderedPanels();
+            for (int i = ordered.Count - 1; i >= 0; i--)
+            {
+                if (ordered[i].OnBackKeyDown() == BackKeyCodeResult.PROCESS_AND_BLOCK)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
         public void ClosePanelAsUIID<T>(T uiID) where T : IConvertible
         {
             AbstractPanel panel = FindOpenPanel(UIDataTable.MakeKey(uiID));

@@ -1,8 +1,8 @@
 namespace SydaTia.Game
 {
     /// <summary>
-    /// Panel ids of the merge game. No script opens MainPanel, MergePanel, WorldUIPanel or
-    /// OfflinePanel by id; the start-up code registers and opens them.
+    /// Panel ids of the merge game. No script opens MainPanel, MergePanel, WorldUIPanel,
+    /// OfflinePanel or TopPanel by id; the start-up code registers and opens them.
     /// </summary>
     public enum UIID
     {
@@ -14,5 +14,6 @@ namespace SydaTia.Game
         SettingPanel,
         ShopPanel,
         TipsMsgPanel,
+        TopPanel,
     }
 }

@@ -1,5 +1,5 @@
 // Part of the Unity engine stand-in: the player commands, one a line: show, click PATH,
-// toggle PATH, type PATH TEXT, drag FROM TO, wait SECONDS. Blank lines and '#' comments are
+// toggle PATH, type PATH TEXT, drag FROM TO, wait SECONDS, back. Blank lines and '#' comments are
 // skipped; problems print one "error: ..." line. PATH is as the screen prints it; in type and
 // drag the paths cannot contain spaces.
 using System;
@@ -37,8 +37,12 @@ namespace UnityEngine.StandIn
                         return Drag(rest);
                     case "wait":
                         return Wait(rest);
+                    case "back":
+                        // The back key (Android's back button): down for the next frame.
+                        Input.Press(KeyCode.Escape);
+                        return "";
                     default:
-                        return Error("unknown command '" + verb + "' (show, click, toggle, type, drag, wait)");
+                        return Error("unknown command '" + verb + "' (show, click, toggle, type, drag, wait, back)");
                 }
             }
             catch (Exception e)

@@ -52,6 +52,7 @@ namespace UnityEngine.StandIn
             try
             {
                 Time.BeginFrame();
+                Input.BeginFrame();
                 MainThread.Drain();
                 Scene.RunStarts();
                 Scene.RunUpdates("Update");
