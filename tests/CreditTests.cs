@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -234,6 +236,29 @@ namespace Tests
                 Assert.Contains("WorldUIPanel/m_Coin/m_TxtGas  Text \"+50\"", screen);
                 Assert.Contains("mission_id=daily_dropcoin&", game.ServerLog);
                 Assert.Contains("MainPanel/m_TxtCoins  Text \"金币: 3050\"", screen);
+            }
+        }
+
+        [Fact]
+        public void AClosedRewardPopupPopsACoinThatPaysOnceWhileTheDayHasPopsLeft()
+        {
+            const string Coin = "CreditPopPrizePanel/m_PrizeItem/m_BtnCoin";
+            string[] eggThenClose = { "wait 4", "click CreditTopEntryPanel/m_BtnBreakEgg", "click CreditBreakEggPanel/m_BtnEgg", "wait 1",
+                "click GetPropertyPanel/m_BtnClose", "wait 0.7", "show" };
+            using (var game = new GameSession())
+            {
+                string[] screens = game.Run(eggThenClose.Concat(new[] { "click " + Coin, "click " + Coin, "wait 1", "show" }).ToArray())
+                    .Split("== MergePanel ==", StringSplitOptions.RemoveEmptyEntries);
+                int coins = int.Parse(Regex.Match(screens[0], "MainPanel/m_TxtCoins  Text \"金币: (\\d+)\"").Groups[1].Value);
+                Assert.Contains("CreditPopPrizePanel/m_PrizeItem/m_TxtGas  Text \"+50\"", screens[0]);
+                Assert.Equal(1, StartTests.Count(game.ServerLog, "mission_id=daily_popcoin&multiple=1&cost=0&bonus=50&"));
+                Assert.Contains("FloatMessage/Text  Text \"金币+50\"", screens[1]);
+                Assert.Contains("MainPanel/m_TxtCoins  Text \"金币: " + (coins + 50) + "\"", screens[1]);
+                Assert.DoesNotContain("CreditPopPrizePanel", screens[1]);
+
+                game.EditSave("CreditLocalData", "\"popBonusCount\":1", "\"popBonusCount\":20");
+                Assert.DoesNotContain("CreditPopPrizePanel", game.Run(eggThenClose));
+                Assert.Equal(2, StartTests.Count(game.ServerLog, "mission_id=egg&"));
             }
         }
 

@@ -52,7 +52,7 @@ namespace Ixberex
             }
             m_IsShowing = false;
             transform.DOKill(false);
-            transform.DOScale(Vector3.zero, 0.1f);
+            transform.DOScale(Vector3.zero, 0.1f).OnComplete(() => GetComponentInParent<AbstractPanel>()?.CloseSelfPanel());
         }
 
         public void OnClickCoin()

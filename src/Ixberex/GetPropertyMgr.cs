@@ -5,6 +5,11 @@ namespace Ixberex
 {
     public class GetPropertyMgr : TSingleton<GetPropertyMgr>
     {
+        /// <summary>
+        /// Coins of one pop-prize coin before the coin damping of CreditUtils.GetStagedRewardAmount.
+        /// </summary>
+        const int POP_REWARD = 50;
+
         IGetPropertyHolder m_Holder;
         IGetPropertyHolderOfDouble m_HolderDouble;
         int m_MaxPopCount;
@@ -52,6 +57,7 @@ namespace Ixberex
 
         public void ShowFullscreenViewAd()
         {
+            ShowPopPrize();
             if (m_UnDouble && m_CanShowFull)
             {
                 // inter
@@ -99,6 +105,16 @@ namespace Ixberex
                 m_ShowFullTimer = TMonoSingleton<Timer>.S.Post2Scale(OnShowFullTimerTick, TSingleton<CreditRemoteConfMgr>.S.fullAdHandler.adCD);
                 this.m_CanShowFull = false;
             }
+        }
+
+        /// <summary>
+        /// Pops a coin to tap, while today's pops are below DAILY_POP_COUNT.
+        /// </summary>
+        void ShowPopPrize()
+        {
+            if (DataClassHandler<CreditLocalData>.data.popBonusCount >= m_MaxPopCount) return;
+            DataClassHandler<CreditLocalData>.data.DoPopBonus();
+            TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.CreditPopPrizePanel, null, CreditUtils.GetStagedRewardAmount(POP_REWARD));
         }
 
         void OnShowFullTimerTick(int count)
