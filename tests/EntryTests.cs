@@ -14,7 +14,7 @@ namespace Tests
             using (var game = new GameSession())
             {
                 // Every slot of the test's wheel pays, so the spin always submits.
-                game.EditData("creditWheel", "谢谢参与\tCoin\t\t\t0\t15", "谢谢参与\tCoin\t\t\t0\t0");
+                game.EditData("Resources/Data/creditWheel.txt", "谢谢参与\tCoin\t\t\t0\t15", "谢谢参与\tCoin\t\t\t0\t0");
                 string screen = game.Run("wait 4", "show", "click CreditTopEntryPanel/m_BtnWheel", "wait 0.3", "show",
                     "click CreditWheelPanel/m_BtnWheel", "wait 0.5", "click CreditWheelPanel/m_BtnWheel", "wait 5", "show");
                 foreach (string button in new[] { "m_BtnWheel", "m_BtnRank", "m_BtnAchievement", "m_BtnBreakEgg" })

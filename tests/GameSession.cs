@@ -16,7 +16,8 @@ namespace Tests
     public sealed class GameSession : IDisposable
     {
         private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "mergecar-test-" + Guid.NewGuid().ToString("N"));
-        private readonly Process m_Server;
+        private readonly int m_Port = FreePort();
+        private Process m_Server;
         private readonly StringBuilder m_ServerLog = new StringBuilder();
 
         public string GameLog { get; private set; } = "";
@@ -36,13 +37,31 @@ namespace Tests
 
         public GameSession()
         {
-            int port = FreePort();
             string bin = AppContext.BaseDirectory;
             CopyDir(Path.Combine(bin, "Resources"), Path.Combine(m_Dir, "Resources"));
-            string config = Path.Combine(m_Dir, "Resources", "Config", "CreditHttpConfig.json");
-            File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1:17800", "127.0.0.1:" + port));
+            CopyDir(Path.Combine(bin, "data"), Path.Combine(m_Dir, "data"));
+            EditData("Resources/Config/CreditHttpConfig.json", "127.0.0.1:17800", "127.0.0.1:" + m_Port);
+        }
 
-            m_Server = Start("Server.dll", $"--port {port} --sign-key local-sign-key --data \"{Path.Combine(bin, "data")}\"");
+        /// <summary>
+        /// Changes this session's copy of a file before the first start: the game's data under
+        /// Resources/, the server's under data/.
+        /// </summary>
+        public void EditData(string file, string from, string to)
+        {
+            string path = Path.Combine(m_Dir, file);
+            string text = File.ReadAllText(path);
+            if (!text.Contains(from))
+            {
+                throw new ArgumentException(file + " has no '" + from + "'");
+            }
+            File.WriteAllText(path, text.Replace(from, to));
+        }
+
+        // The server starts with the first start of the game, after the session's edits.
+        private void StartServer()
+        {
+            m_Server = Start("Server.dll", $"--port {m_Port} --sign-key local-sign-key --data \"{Path.Combine(m_Dir, "data")}\"");
             m_Server.OutputDataReceived += (s, e) => { if (e.Data != null) lock (m_ServerLog) { m_ServerLog.AppendLine(e.Data); } };
             m_Server.BeginOutputReadLine();
             m_Server.BeginErrorReadLine();
@@ -50,20 +69,6 @@ namespace Tests
             {
                 Thread.Sleep(100);
             }
-        }
-
-        /// <summary>
-        /// Changes this session's copy of a data table (under Resources/Data) before a start.
-        /// </summary>
-        public void EditData(string table, string from, string to)
-        {
-            string file = Path.Combine(m_Dir, "Resources", "Data", table + ".txt");
-            string text = File.ReadAllText(file);
-            if (!text.Contains(from))
-            {
-                throw new ArgumentException(table + " has no '" + from + "'");
-            }
-            File.WriteAllText(file, text.Replace(from, to));
         }
 
         /// <summary>
@@ -94,6 +99,10 @@ namespace Tests
         /// </summary>
         public string RunAs(string device, params string[] commands)
         {
+            if (m_Server == null)
+            {
+                StartServer();
+            }
             using (Process player = Start("Player.dll", "", device))
             {
                 var err = new StringBuilder();
@@ -157,11 +166,11 @@ namespace Tests
 
         public void Dispose()
         {
-            if (!m_Server.HasExited)
+            if (m_Server != null && !m_Server.HasExited)
             {
                 StopServer();
             }
-            m_Server.Dispose();
+            m_Server?.Dispose();
             try { Directory.Delete(m_Dir, true); } catch (IOException) { }
         }
     }

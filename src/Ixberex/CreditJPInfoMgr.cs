@@ -12,6 +12,15 @@ namespace Ixberex
         {
             Load();
             EnableAutoSave();
+            TSingleton<EventSystem>.S.Register(CreditEventID.OnCreditTaskTrigger, OnCreditTaskTrigger);
+        }
+
+        private void OnCreditTaskTrigger(int key, params object[] args)
+        {
+            if (args != null && args.Length > 0)
+            {
+                data.AddTaskProgress(args[0].ToString());
+            }
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using SydaTia.Game;
 using UnityEngine;
 using UnityEngine.UI;
@@ -6,8 +7,9 @@ namespace Ixberex
 {
     /// <summary>
     /// Jackpot activity: the draw slots (CreditDrawGroup), the prizes made of pieces
-    /// (CreditMyPrizeGroup) and the draw chances left. A draw spends one chance; the draw group
-    /// gives it back when the reward request times out.
+    /// (CreditMyPrizeGroup), the draw chances left and one row per jackpot task, whose missions
+    /// give chances and coins. A draw spends one chance; the draw group gives it back when the
+    /// reward request times out.
     /// </summary>
     public class CreditJackpotPanel : AbstractPanel
     {
@@ -16,8 +18,11 @@ namespace Ixberex
         [SerializeField] private Text               m_TxtChance;
         [SerializeField] private Button             m_BtnDraw;
         [SerializeField] private Button             m_BtnBack;
+        [SerializeField] private CreditJPTaskItemBase m_TaskItemBase;
+        [SerializeField] private ScrollRect         m_TaskScroll;
 
         private bool m_GroupsInited;
+        private List<CreditJPTaskItemBase> m_TaskItems = new List<CreditJPTaskItemBase>();
 
         #region -OnUIInit 页面初始化-Start-
 
@@ -38,13 +43,27 @@ namespace Ixberex
                 m_GroupsInited = true;
                 m_DrawGroup.Init(this);
                 m_PrizeGroup.Init();
+                InitTaskItems();
             }
 
             // Registered after the draw group's own handlers, so the chances show after the
             // group has given a timed-out draw back.
             RegisterEvent(CreditEventID.OnCreditRequestTimeout, UpdateChance);
             RegisterEvent(CreditEventID.OnJackPotActDone, UpdateChance);
+            RegisterEvent(CreditEventID.OnJackPotActDone, UpdateTasks);
+            RegisterEvent(CreditEventID.OnCreditTaskTrigger, UpdateTasks);
             UpdateChance(0);
+        }
+
+        private void InitTaskItems()
+        {
+            for (int i = 0; i < TDCreditJPTaskTable.dataList.Count; i++)
+            {
+                var item = Instantiate(m_TaskItemBase.gameObject, m_TaskScroll.content).GetComponent<CreditJPTaskItemBase>();
+                item.UpdateItem(TDCreditJPTaskTable.dataList[i]);
+                m_TaskItems.Add(item);
+            }
+            m_TaskItemBase.gameObject.SetActive(false);
         }
 
         #endregion -OnPanelOpen 页面打开-End-
@@ -54,6 +73,18 @@ namespace Ixberex
         private void UpdateChance(int key, params object[] args)
         {
             m_TxtChance.text = $"剩余抽奖次数:{DataClassHandler<CreditJackpotData>.data.m_DrawCount}";
+        }
+
+        /// <summary>
+        /// The task rows and the prizes, after a jackpot mission or a prize claim.
+        /// </summary>
+        private void UpdateTasks(int key, params object[] args)
+        {
+            for (int i = 0; i < m_TaskItems.Count; i++)
+            {
+                m_TaskItems[i].UpdateItem(TDCreditJPTaskTable.dataList[i]);
+            }
+            UpdatePrizes();
         }
 
         private void UpdatePrizes()

@@ -43,34 +43,18 @@ namespace Ixberex
         #endregion -OnPanelOpen 页面打开-End-
 
         /// <summary>
-        /// Ids of the prizes whose pieces reached their NeedNum.
+        /// The prizes whose pieces reached their NeedNum.
         /// </summary>
-        private List<string> GetClaimablePrizes()
+        private List<TDCreditPrize> GetClaimablePrizes()
         {
-            List<string> result = new List<string>();
-            CreditJackpotData data = DataClassHandler<CreditJackpotData>.data;
+            List<TDCreditPrize> result = new List<TDCreditPrize>();
             for (int i = 0; i < TDCreditPrizeTable.dataList.Count; i++)
             {
                 TDCreditPrize conf = TDCreditPrizeTable.dataList[i];
-                double pieces = 0;
-                switch (conf.type.GetStringEnum<PropertyType>())
-                {
-                    case PropertyType.IphonePiece:
-                    case PropertyType.TvPiece:
-                        pieces = data.m_PhoneChip;
-                        break;
-                    case PropertyType.IphoneSuperPiece:
-                    case PropertyType.TvSuperPiece:
-                        pieces = data.m_SuperPhoneChip;
-                        break;
-                    case PropertyType.CoinBagPiece:
-                        pieces = data.m_TotalCoinsChip;
-                        break;
-                }
-
+                double pieces = DataClassHandler<CreditJackpotData>.data.GetPieces(conf.type.GetStringEnum<PropertyType>());
                 if (conf.needNum > 0 && pieces >= conf.needNum)
                 {
-                    result.Add(conf.id.ToString());
+                    result.Add(conf);
                 }
             }
             return result;
@@ -93,7 +77,7 @@ namespace Ixberex
             PlayerPrefs.SetString(CreditDefine.ACT_PRIZEINFO_PHONE, m_InputPhone.text);
             PlayerPrefs.Save();
 
-            List<string> prizes = GetClaimablePrizes();
+            List<TDCreditPrize> prizes = GetClaimablePrizes();
             if (prizes.Count == 0 || string.IsNullOrEmpty(DataClassHandler<CreditLocalData>.data.userId))
             {
                 FloatMessage.S.ShowMsg("收货信息已保存,集齐碎片后即可领取奖品");
@@ -104,12 +88,20 @@ namespace Ixberex
             m_WaitCount = prizes.Count;
             for (int i = 0; i < prizes.Count; i++)
             {
-                TSingleton<CreditServerMgr>.S.ReportClaimPrize(prizes[i], OnReportClaimPrize);
+                TDCreditPrize prize = prizes[i];
+                TSingleton<CreditServerMgr>.S.ReportClaimPrize(prize.id.ToString(), data => OnReportClaimPrize(prize, data));
             }
         }
 
-        private void OnReportClaimPrize(CreditHttpPortData.Report_Claim_Prize.DataReceive data)
+        private void OnReportClaimPrize(TDCreditPrize prize, CreditHttpPortData.Report_Claim_Prize.DataReceive data)
         {
+            // An accepted claim uses the prize's pieces; the jackpot panel shows what is left.
+            if (data != null && data.code == 0)
+            {
+                DataClassHandler<CreditJackpotData>.data.UsePieces(prize.type.GetStringEnum<PropertyType>(), prize.needNum);
+                TSingleton<EventSystem>.S.Send(CreditEventID.OnJackPotActDone);
+            }
+
             // The answer may come after the panel was closed.
             if (this == null || m_WaitCount <= 0)
             {

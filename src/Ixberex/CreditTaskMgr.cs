@@ -174,6 +174,10 @@ namespace Ixberex
                 CreditHttpPortData.Mission_Submit.SubData data = (CreditHttpPortData.Mission_Submit.SubData)args[0];
                 if (data == null) return;
 
+                if (data.record.mission_id.Equals("act_chancedaily"))
+                    DataClassHandler<CreditJackpotData>.data.ResetData();
+                if (data.record.mission_id.Equals("act_chancevideo"))
+                    DataClassHandler<CreditJackpotData>.data.AddVideoChance();
                 switch (data.record.mission_id)
                 {
                     case "daily_dropcoin":
@@ -222,8 +226,6 @@ namespace Ixberex
                         }
                         break;
                 }
-                if (data.record.mission_id.Equals("act_chancedaily"))
-                    DataClassHandler<CreditJackpotData>.data.ResetData();
                 if(data.record.mission_id.Contains("work_")){
                     TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.GetPropertyPanel, null, PropertyType.Coin, data.coin_delta, data.record.multiply > 1, data.record.id);
                 }

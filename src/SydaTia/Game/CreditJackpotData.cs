@@ -173,12 +173,89 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// The remote number of chances a day (act_params init_chance).
+        /// The remote number of chances a day (act_params init_chance); a player who has not
+        /// drawn yet starts with it.
         /// </summary>
         public void SetDailySupply(int supply)
         {
             m_DailySupply = supply;
+            if (m_CurrentDrawnCount == 0)
+            {
+                m_DrawCount = supply;
+            }
             SetDataDirty();
+        }
+
+        /// <summary>
+        /// A video chance (act_chancevideo) came through: one more draw, counted on the video task.
+        /// </summary>
+        public void AddVideoChance()
+        {
+            AddDrawnCount(1);
+            if (m_ADTaskData != null)
+            {
+                m_ADTaskData.current++;
+            }
+        }
+
+        /// <summary>
+        /// A credit task trigger (CreditTaskType name) counts one on the jackpot tasks of that
+        /// Handler, as on the daily tasks. The video task counts its chances instead.
+        /// </summary>
+        public void AddTaskProgress(string handler)
+        {
+            for (int i = 0; i < TDCreditJPTaskTable.dataList.Count; i++)
+            {
+                TDCreditJPTask conf = TDCreditJPTaskTable.dataList[i];
+                CreditJPTaskData task;
+                if (conf.handler == handler && GetCreditJPTaskDatas().TryGetValue(conf.id, out task) && task != m_ADTaskData)
+                {
+                    task.current++;
+                    SetDataDirty();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Pieces collected toward a prize made of pieces of type. Phone and TV pieces share one
+        /// count, as the jackpot draw adds them together.
+        /// </summary>
+        public double GetPieces(PropertyType type)
+        {
+            switch (type)
+            {
+                case PropertyType.IphonePiece:
+                case PropertyType.TvPiece:
+                    return m_PhoneChip;
+                case PropertyType.IphoneSuperPiece:
+                case PropertyType.TvSuperPiece:
+                    return m_SuperPhoneChip;
+                case PropertyType.CoinBagPiece:
+                    return m_TotalCoinsChip;
+                default:
+                    return 0;
+            }
+        }
+
+        /// <summary>
+        /// A claimed prize uses its pieces.
+        /// </summary>
+        public void UsePieces(PropertyType type, double count)
+        {
+            switch (type)
+            {
+                case PropertyType.IphonePiece:
+                case PropertyType.TvPiece:
+                    AddPhoneChips(-count);
+                    break;
+                case PropertyType.IphoneSuperPiece:
+                case PropertyType.TvSuperPiece:
+                    AddSuperPhoneChips(-count);
+                    break;
+                case PropertyType.CoinBagPiece:
+                    AddCoinBagPiece(-count);
+                    break;
+            }
         }
 
         /// <summary>
