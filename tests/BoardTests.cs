@@ -106,9 +106,18 @@ namespace Tests
         {
             using (var game = new GameSession())
             {
-                string screen = game.Run(Commands("wait 3", Buy(10), "wait 16", Buy(3), "wait 0.3", "show"));
-                Assert.Contains(Slot + "12/DragnDropItem", screen);
-                Assert.Contains("FloatMessage/Text  Text \"车位已满,请合成或回收汽车\"", screen);
+                game.Run("wait 3");
+                game.EditSave("GameData", "\"gas\":\"\\d+\"", "\"gas\":\"100000\"");
+                string[] screens = game.Run(Commands("wait 3", Buy(13), "wait 0.3", "show",
+                    "click MainPanel/m_BtnShop", "wait 0.3", "click ShopPanel/m_LstView/Item#1/m_BtnBuy", "wait 0.3", "show", "wait 1.5"))
+                    .Split("== MergePanel ==", System.StringSplitOptions.RemoveEmptyEntries);
+                foreach (string screen in screens)
+                {
+                    Assert.Contains(Slot + "12/DragnDropItem", screen);
+                    Assert.Contains("FloatMessage/Text  Text \"车位已满,请合成或回收汽车\"", screen);
+                }
+                // Neither refused buy took energy: twelve cars of 100, while the cars earn.
+                Assert.Matches("\"gas\":\"988\\d\\d\"", System.IO.File.ReadAllText(System.IO.Path.Combine(game.SaveFolder, "GameData.json")));
             }
         }
     }

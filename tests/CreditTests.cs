@@ -43,9 +43,11 @@ namespace Tests
         {
             using (var game = new GameSession())
             {
-                string screen = game.Run("wait 4", "click MainPanel/m_BtnTask", "wait 0.5", "click " + DailyTask1 + "m_BtnFinish", "wait 1", "show");
-                Assert.Contains("mission_id=daily_checkin&", game.ServerLog);
+                string screen = game.Run("wait 4", "click MainPanel/m_BtnTask", "wait 0.5", "click " + DailyTask1 + "m_BtnFinish", "wait 1", "show",
+                    "click " + DailyTask1 + "m_BtnFinish", "wait 1");
+                Assert.Equal(1, StartTests.Count(game.ServerLog, "mission_id=daily_checkin&"));
                 Assert.Contains(DailyTask1 + "m_TxtBtnFinish  Text \"已领取\"", screen);
+                Assert.Contains("error: the Button at '" + DailyTask1 + "m_BtnFinish' is not interactable", screen);
                 Assert.Contains("MainPanel/m_TxtCoins  Text \"金币: 3100\"", screen);
             }
         }
@@ -110,9 +112,13 @@ namespace Tests
             {
                 string screen = game.Run("wait 3", "click MainPanel/m_WorkBtn", "wait 0.3",
                     "click CreditWorkPanel/m_WorkGroup/m_ScrollRectContent/m_Prefab(Clone)#1/m_GoWorkBtn", "wait 0.5",
-                    "click CreditWorkPanel/m_WorkGroup/m_ScrollRectContent/m_Prefab(Clone)#2/m_GoWorkBtn", "wait 0.3", "show",
-                    "wait 61", "click CreditWorkPanel/m_CoinPos/m_IetmPopPrefab(Clone)/m_GetButton", "wait 1", "show");
+                    "click CreditWorkPanel/m_WorkGroup/m_ScrollRectContent/m_Prefab(Clone)#2/m_GoWorkBtn", "wait 0.3", "show");
                 Assert.Contains("FloatMessage/Text  Text \"已经在挣钱中了\"", screen);
+
+                // The job's minute has passed.
+                game.EditSave("CreditWorkData", "\"endTimeStamp\":\"\\d+\"", "\"endTimeStamp\":\"1000000000000\"");
+                screen = game.Run("wait 3", "click MainPanel/m_WorkBtn", "wait 0.3",
+                    "click CreditWorkPanel/m_CoinPos/m_IetmPopPrefab(Clone)/m_GetButton", "wait 1", "show");
                 Assert.Contains("mission_id=work_1&", game.ServerLog);
                 Assert.Contains("MainPanel/m_TxtCoins  Text \"金币: 3200\"", screen);
             }
@@ -166,7 +172,8 @@ namespace Tests
                 string screen = game.Run("wait 4", "click MainPanel/m_BtnMine", "click MyInfoPanel/m_BtnShare", "wait 1", "show",
                     "click CreditInvitationPanel/m_BtnShare");
                 Assert.Contains("CreditInvitationPanel/m_TxtInvited  Text \"已邀请好友：0人\"", screen);
-                Assert.Contains("[SDK stand-in: share] shared", game.GameLog);
+                string code = Regex.Match(screen, "CreditInvitationPanel/m_TxtInviteCode  Text \"[^A-Z0-9]*([A-Z0-9]{6})").Groups[1].Value;
+                Assert.Matches("\\[SDK stand-in: share\\] shared \"[^\"]*" + code + "[^\"]*\" / \"[^\"]*" + code, game.GameLog);
             }
         }
 
@@ -189,13 +196,22 @@ namespace Tests
         }
 
         [Fact]
-        public void AServerErrorShowsTheServerMessage()
+        public void OnlyInviteesWithTheNeededCoinsQualify()
         {
             using (var game = new GameSession())
             {
-                string screen = game.Run("wait 4", "click MainPanel/m_BtnMine", "click MyInfoPanel/m_BtnGetInvite", "wait 0.3",
-                    "type CreditGetInvitationPanel/m_InputCode ZZZZ99", "click CreditGetInvitationPanel/m_BtnConfirm", "wait 1", "show");
-                Assert.Contains("CreditCommonPopPanel/m_TxtMsg  Text \"邀请码不存在\"", screen);
+                // A friend qualifies at 3600 coins: 3000 to start, 500 for the code, 100 for a sign-in.
+                game.EditData("data/remoteconf.json", "\"invite_need\": \"5|50000\"", "\"invite_need\": \"5|3600\"");
+                string inviter = game.Run("wait 4", "click MainPanel/m_BtnMine", "wait 0.3", "show");
+                string code = Regex.Match(inviter, "邀请码:([A-Z0-9]+)").Groups[1].Value;
+                string[] bind = { "wait 4", "click MainPanel/m_BtnMine", "click MyInfoPanel/m_BtnGetInvite", "wait 0.3",
+                    "type CreditGetInvitationPanel/m_InputCode " + code, "click CreditGetInvitationPanel/m_BtnConfirm", "wait 1" };
+                game.RunAs("friend1", bind.Concat(new[] { "click MainPanel/m_BtnSign", "wait 0.5", "click " + SignDay1, "wait 1" }).ToArray());
+                game.RunAs("friend2", bind);
+
+                string screen = game.Run("wait 4", "click MainPanel/m_BtnMine", "click MyInfoPanel/m_BtnShare", "wait 1", "show");
+                Assert.Contains("CreditInvitationPanel/m_TxtInvited  Text \"已邀请好友：2人\"", screen);
+                Assert.Contains("CreditInvitationPanel/m_TxtValid  Text \"达标人数：1人\"", screen);
             }
         }
 
@@ -232,7 +248,8 @@ namespace Tests
         {
             using (var game = new GameSession())
             {
-                string screen = game.Run("wait 33", "show", "click WorldUIPanel/m_Coin/m_BtnCoin", "wait 1", "show");
+                game.EditData("Resources/Data/creditConst.txt", "DAILY_DROP_DELAY\t30", "DAILY_DROP_DELAY\t5");
+                string screen = game.Run("wait 7", "show", "click WorldUIPanel/m_Coin/m_BtnCoin", "wait 1", "show");
                 Assert.Contains("WorldUIPanel/m_Coin/m_TxtGas  Text \"+50\"", screen);
                 Assert.Contains("mission_id=daily_dropcoin&", game.ServerLog);
                 Assert.Contains("MainPanel/m_TxtCoins  Text \"金币: 3050\"", screen);

@@ -74,6 +74,28 @@ namespace Tests
         }
 
         [Fact]
+        public void APlayTimeTaskCountsEachMinuteOnceAndNothingElse()
+        {
+            TDCreditTaskTable.Parse(Encoding.UTF8.GetBytes("Id\tServerId\tTitle\tHandler\tQuestGoal\tPtNum\tCanDouble\r\n"
+                + "5\tdaily_playtime\ttask_playtime\tCheckPlayTime\t5\t200\t1\r\n"));
+            var recorder = new CreditDailyTaskRecorder();
+            recorder.BindConf(TDCreditTaskTable.GetData(5));
+            Assert.IsType<CreditTaskHandler_CheckPlayTime>(recorder.GetHandler());
+            recorder.GetHandler().RegisterHandler(recorder);
+            try
+            {
+                // What the handler's minute timer sends, then another task's trigger.
+                TSingleton<EventSystem>.S.Send(CreditEventID.OnCreditTaskTrigger, CreditTaskType.CheckPlayTime);
+                TSingleton<EventSystem>.S.Send(CreditEventID.OnCreditTaskTrigger, CreditTaskType.CheckSign);
+                Assert.Equal(1, recorder.current);
+            }
+            finally
+            {
+                recorder.GetHandler().UnRegisterHandler();
+            }
+        }
+
+        [Fact]
         public void StagedMissionIdsLeadBackToTheTableIds()
         {
             Assert.Equal("draw_sign1", CreditUtils.GetOriginMissionId("stage3_draw_sign1"));

@@ -10,10 +10,14 @@ namespace Tests
         {
             using (var game = new GameSession())
             {
-                string screen = game.Run("wait 4", "show");
-                Assert.Contains("MainPanel/m_TxtCoins  Text \"金币: 3000\"", screen);
+                string[] screens = game.Run("wait 4", "show", "click GuidePropertyPanel/m_BtnClose", "wait 0.5", "show")
+                    .Split("== MergePanel ==", System.StringSplitOptions.RemoveEmptyEntries);
+                Assert.Contains("MainPanel/m_TxtCoins  Text \"金币: 3000\"", screens[0]);
                 Assert.Contains("/app_login/api/v1/register?", game.ServerLog);
                 Assert.Contains("mission_id=initial_coin", game.ServerLog);
+                Assert.Contains("GuidePropertyPanel/m_TxtMainValue  Text \"获得3K金币!\"", screens[0]);
+                Assert.DoesNotContain("GuidePropertyPanel", screens[1]);
+                Assert.Contains("== MainPanel ==", screens[1]);
 
                 game.Run("wait 2");
                 Assert.Contains("/app_login/api/v1/user_info?", game.ServerLog);
@@ -31,6 +35,8 @@ namespace Tests
                 Assert.Contains("MainPanel/m_ImgWithdraw  Image", screen);
                 Assert.Contains("MainPanel/m_NoticeBar/m_ScrollBarText  Text \"恭喜用户", screen);
                 Assert.Contains("MainPanel/m_BtnAct  Button", screen);
+                // The login task is complete at start.
+                Assert.Contains("MainPanel/m_ObjRedpointTask  Image", screen);
             }
         }
 
@@ -56,7 +62,8 @@ namespace Tests
             using (var game = new GameSession())
             {
                 game.Run("wait 1");
-                Assert.Contains("[SDK stand-in: notifications] scheduled", game.GameLog);
+                // A creditNotificator row's title and message, from the language table.
+                Assert.Matches("\\[SDK stand-in: notifications\\] scheduled at 8:00: \"(车库满啦|今日奖励待领取)\" / \"(你的车已经赚了好多能量,快回来收取吧|签到和抽奖机会已刷新,快来看看)\"", game.GameLog);
             }
         }
 

@@ -15,8 +15,6 @@ namespace Ixberex
         /// </summary>
         private const long OFFLINE_MIN_SECONDS = 60;
 
-        private PlayerInfoMgr m_PlayerInfo;
-
         public override void OnSingletonInit()
         {
             TDTableMetaData.LoadAll(CreditMgr.S.CombineMetaData(new TDTableMetaData[]
@@ -29,7 +27,7 @@ namespace Ixberex
             CreditMgr.S.OnTableLoaded();
 
             CreditMgr.S.InitInfo();
-            m_PlayerInfo = new PlayerInfoMgr();
+            new PlayerInfoMgr();
             long offlineSeconds = DataClassHandler<GameData>.data.lastQuitTimeStamp > 0
                 ? GameData.NowTimeStamp() - DataClassHandler<GameData>.data.lastQuitTimeStamp
                 : 0;
@@ -46,6 +44,16 @@ namespace Ixberex
             UIMgr.S.OpenPanel(UIID.MergePanel);
             UIMgr.S.OpenPanel(UIID.WorldUIPanel);
             UIMgr.S.OpenPanel(UIID.MainPanel);
+            // CreditMgr.Init completed the start's tasks before the main screen listened: the
+            // tasks tell it again for the red point.
+            foreach (CreditTaskRecorder recorder in DataClassHandler<CreditLocalData>.data.taskData.GetDailyMap().Values)
+            {
+                recorder.CheckTaskState();
+            }
+            foreach (CreditTaskRecorder recorder in DataClassHandler<CreditLocalData>.data.achievementData.GetAchieveMap().Values)
+            {
+                recorder.CheckTaskState();
+            }
             UIMgr.S.OpenPanel(UIID.TopPanel);
             CreditMgr.S.ShowEntryUI();
             TSingleton<DropCoinMgr>.S.StartDrop();

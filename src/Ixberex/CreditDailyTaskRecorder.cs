@@ -41,7 +41,7 @@ namespace Ixberex
             goal = int.Parse(conf.questGoal);
             if (!completed)
             {
-                m_Handler = new CreditTaskHandler();
+                m_Handler = GetTaskType() == CreditTaskType.CheckPlayTime ? new CreditTaskHandler_CheckPlayTime() : new CreditTaskHandler();
             }
             SetDataDirty();
         }

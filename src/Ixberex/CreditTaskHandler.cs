@@ -90,12 +90,6 @@ namespace Ixberex
             m_PlayTimer = TMonoSingleton<Timer>.S.Post2Really(OnTimerOneMinute, 60, -1);
         }
 
-        protected override void OnEventTrigger(int key, params object[] args)
-        {
-            m_Recorder.AddCurrent(1);
-            base.OnEventTrigger(key, args);
-        }
-
         protected override void UnRegisterEvent()
         {
             base.UnRegisterEvent();

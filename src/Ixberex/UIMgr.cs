@@ -64,8 +64,8 @@ namespace Ixberex
         }
 
         /// <summary>
-        /// The id of the top-most open panel as T (an enum or a number type), or default(T) when
-        /// no panel is open.
+        /// The id of the top-most open panel as T (a number type), or default(T) when no panel is
+        /// open.
         /// </summary>
         public T FindTopPanel<T>()
         {
@@ -75,12 +75,7 @@ namespace Ixberex
                 return default(T);
             }
 
-            int id = ordered[ordered.Count - 1].panelKey.Value;
-            if (typeof(T).IsEnum)
-            {
-                return (T)Enum.ToObject(typeof(T), id);
-            }
-            return (T)Convert.ChangeType(id, typeof(T));
+            return (T)Convert.ChangeType(ordered[ordered.Count - 1].panelKey.Value, typeof(T));
         }
 
         /// <summary>

@@ -29,6 +29,8 @@ namespace ServerStandIn
 
             var invitees = m_State.Users.Where(u => u.InviterId == user.Id).OrderBy(u => u.InvitedAt).ThenBy(u => u.Seq).ToList();
             int total = invitees.Count;
+            long coinNeed = InviteCoinNeed();
+            int valid = invitees.Count(u => u.Coin >= coinNeed);
             long boundCoin = (long)total * m_Data.Invitation.InviteAward;
 
             var records = new JsonArray();
@@ -58,8 +60,8 @@ namespace ServerStandIn
             var data = new JsonObject
             {
                 ["total"] = total,
-                ["valid"] = total,
-                ["invalid"] = 0,
+                ["valid"] = valid,
+                ["invalid"] = total - valid,
                 ["bound"] = total,
                 ["bound_coin"] = CreditJson.Int(boundCoin),
                 ["valid_coin"] = 0,
@@ -67,7 +69,15 @@ namespace ServerStandIn
                 ["page_size"] = pageSize,
                 ["records"] = records,
             };
-            return CreditJson.Ok(data, "total=" + total + " valid=" + total);
+            return CreditJson.Ok(data, "total=" + total + " valid=" + valid);
+        }
+
+        // An invitee is valid once its coins reach the second number of the remote invite_need
+        // ("friends|coins").
+        long InviteCoinNeed()
+        {
+            string[] need = (m_Data.RemoteConf.Find(m_Data.RemoteConf.App, "all", "invite_need") ?? "").Split('|');
+            return need.Length > 1 && long.TryParse(need[1], out long coins) ? coins : 0;
         }
 
         public StandInReply BindCode(StandInRequest req)

@@ -17,5 +17,19 @@ namespace SydaTia.Game
         {
             return GetGameLvl() == target;
         }
+
+        /// <summary>
+        /// A new player's starting coins (initial_coin) show the welcome popup.
+        /// </summary>
+        public override bool HandleGameItemMission(CreditHttpPortData.Mission_Submit.SubData data)
+        {
+            if (data.record.mission_id != CreditDefine.MISSION_INIT_COIN)
+            {
+                return false;
+            }
+
+            TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.GuidePropertyPanel, null, "icon_coin", data.coin_delta);
+            return true;
+        }
     }
 }

@@ -108,12 +108,7 @@ namespace SydaTia.Game
 				TDConstTable.QueryString<ConstType>(ConstType.SOUND_DEFAULT_BUTTON), false);
 			// No purchase is attempted when m_Data is null. The price text is re-read after the
 			// click.
-			// The shop pays like the main buy button: the energy goes before the car is placed, and
-			// a full board is refused by the handler without taking any.
-			if (m_Data != null && (TSingleton<MergeMgr>.S.isFull || PlayerInfoMgr.AddGas(-m_Data.GetIntPrice())))
-			{
-				m_Data.GetHandler().ClickButton(ButtonState.CostCoin);
-			}
+			m_Data?.GetHandler().ProcessClickAction(ButtonState.CostCoin);
 			m_TxtBuy.text = BigIntToShortHelper.BigToShortString(PlayerInfoMgr.GetBuyGasPrice(m_Conf.level));
 			
 		}

@@ -33,10 +33,5 @@ namespace DG.Tweening
         {
             return TweenRunner.KillTarget(targetOrId, complete);
         }
-
-        public static int KillAll(bool complete = false)
-        {
-            return TweenRunner.KillTarget(null, complete);
-        }
     }
 }

@@ -12,21 +12,6 @@ namespace DG.Tweening
             return new TweenerCore<Vector3>(t, get, set, end, duration, Vector3.LerpUnclamped);
         }
 
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
-        {
-            return Vector(target, () => target.position, v => target.position = v, endValue, duration);
-        }
-
-        public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
-        {
-            return new TweenerCore<float>(target, () => target.position.x, x => target.position = new Vector3(x, target.position.y, target.position.z), endValue, duration, Mathf.LerpUnclamped);
-        }
-
-        public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
-        {
-            return new TweenerCore<float>(target, () => target.position.y, y => target.position = new Vector3(target.position.x, y, target.position.z), endValue, duration, Mathf.LerpUnclamped);
-        }
-
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
             return Vector(target, () => target.localPosition, v => target.localPosition = v, endValue, duration);

@@ -18,10 +18,5 @@ namespace DG.Tweening
         {
             return t != null && !t.m_Killed;
         }
-
-        public static bool IsPlaying(this Tween t)
-        {
-            return t != null && !t.m_Killed && t.m_Started && !t.m_Completed;
-        }
     }
 }

@@ -38,12 +38,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetTarget<T>(this T t, object target) where T : Tween
-        {
-            t.m_Target = target;
-            return t;
-        }
-
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween
         {
             t.onStart = action;
@@ -62,12 +56,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween
-        {
-            t.onKill = action;
-            return t;
-        }
-
         public static Sequence Append(this Sequence s, Tween t)
         {
             s.Add(s.Duration, t, null);
@@ -83,24 +71,6 @@ namespace DG.Tweening
         public static Sequence Insert(this Sequence s, float atPosition, Tween t)
         {
             s.Add(atPosition, t, null);
-            return s;
-        }
-
-        public static Sequence AppendInterval(this Sequence s, float interval)
-        {
-            s.Add(s.Duration + interval, null, null);
-            return s;
-        }
-
-        public static Sequence AppendCallback(this Sequence s, TweenCallback callback)
-        {
-            s.Add(s.Duration, null, callback);
-            return s;
-        }
-
-        public static Sequence InsertCallback(this Sequence s, float atPosition, TweenCallback callback)
-        {
-            s.Add(atPosition, null, callback);
             return s;
         }
     }

@@ -11,9 +11,4 @@ public static class UniClipboard
         s_Text = str ?? "";
         Host.WriteLog("[UniClipboard stand-in] copied: " + s_Text);
     }
-
-    public static string GetText()
-    {
-        return s_Text;
-    }
 }

@@ -24,8 +24,6 @@ namespace UnityEngine.EventSystems
         public GameObject gameObject;
         public Vector3 worldPosition;
         public Vector2 screenPosition;
-
-        public bool isValid { get { return gameObject != null; } }
     }
 
     public class PointerEventData : BaseEventData
@@ -51,6 +49,5 @@ namespace UnityEngine.EventSystems
         public float clickTime { get; set; }
         public bool dragging { get; set; }
         public bool eligibleForClick { get; set; }
-        public int pointerId { get; set; }
     }
 }

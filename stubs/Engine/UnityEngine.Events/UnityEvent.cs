@@ -34,11 +34,6 @@ namespace UnityEngine.Events
         {
             m_Listeners.Clear();
         }
-
-        public int GetPersistentEventCount()
-        {
-            return 0;
-        }
     }
 
     [Serializable]

@@ -7,11 +7,7 @@ namespace UnityEngine.Networking
     public class UnityWebRequest
     {
         public const string kHttpVerbGET = "GET";
-        public const string kHttpVerbHEAD = "HEAD";
         public const string kHttpVerbPOST = "POST";
-        public const string kHttpVerbPUT = "PUT";
-        public const string kHttpVerbCREATE = "CREATE";
-        public const string kHttpVerbDELETE = "DELETE";
 
         public static string EscapeURL(string s)
         {
@@ -42,11 +38,6 @@ namespace UnityEngine.Networking
                 }
             }
             return sb.ToString();
-        }
-
-        public static string UnEscapeURL(string s)
-        {
-            return s == null ? null : System.Net.WebUtility.UrlDecode(s);
         }
     }
 }

@@ -74,11 +74,6 @@ namespace UnityEngine.StandIn
             s_Running.RemoveAll(c => c.m_Done);
         }
 
-        public static void Clear()
-        {
-            s_Running.Clear();
-        }
-
         private static bool IsReady(Coroutine c)
         {
             switch (c.m_WaitFor)

@@ -148,29 +148,5 @@ namespace UnityEngine.StandIn
             Scene.Broadcast("OnApplicationQuit");
             Scene.Clear();
         }
-
-        public static void ApplicationFocus(bool hasFocus)
-        {
-            Scene.Broadcast("OnApplicationFocus", hasFocus);
-        }
-
-        public static void ApplicationPause(bool paused)
-        {
-            Scene.Broadcast("OnApplicationPause", paused);
-        }
-
-        // For test isolation: destroys every scene object and forgets queued work, cached assets,
-        // tweens and the quit request.
-        public static void Reset()
-        {
-            Scene.Clear();
-            Coroutines.Clear();
-            Invoker.Clear();
-            MainThread.Clear();
-            DG.Tweening.Core.TweenRunner.Clear();
-            Resources.ClearCache();
-            PlayerPrefs.Forget();
-            QuitRequested = false;
-        }
     }
 }

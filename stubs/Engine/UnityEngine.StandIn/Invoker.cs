@@ -64,10 +64,5 @@ namespace UnityEngine.StandIn
             }
             s_Entries.RemoveAll(e => e.done);
         }
-
-        public static void Clear()
-        {
-            s_Entries.Clear();
-        }
     }
 }

@@ -14,16 +14,7 @@ namespace UnityEngine.UI
         }
 
         [SerializeField]
-        private FitMode m_HorizontalFit = FitMode.Unconstrained;
-
-        [SerializeField]
         private FitMode m_VerticalFit = FitMode.Unconstrained;
-
-        public FitMode horizontalFit
-        {
-            get { return m_HorizontalFit; }
-            set { m_HorizontalFit = value; }
-        }
 
         public FitMode verticalFit
         {

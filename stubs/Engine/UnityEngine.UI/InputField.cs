@@ -38,12 +38,6 @@ namespace UnityEngine.UI
             set { m_OnEndEdit = value; }
         }
 
-        public int characterLimit
-        {
-            get { return m_CharacterLimit; }
-            set { m_CharacterLimit = value; }
-        }
-
         public string text
         {
             get { return m_Text; }

@@ -11,48 +11,10 @@ namespace UnityEngine.UI
         [PlaceholderChild]
         private RectTransform m_Content;
 
-        [SerializeField]
-        private bool m_Horizontal = true;
-
-        [SerializeField]
-        private bool m_Vertical = true;
-
-        private Vector2 m_NormalizedPosition = new Vector2(0f, 1f);
-
         public RectTransform content
         {
             get { return m_Content; }
             set { m_Content = value; }
-        }
-
-        public bool horizontal
-        {
-            get { return m_Horizontal; }
-            set { m_Horizontal = value; }
-        }
-
-        public bool vertical
-        {
-            get { return m_Vertical; }
-            set { m_Vertical = value; }
-        }
-
-        public Vector2 normalizedPosition
-        {
-            get { return m_NormalizedPosition; }
-            set { m_NormalizedPosition = value; }
-        }
-
-        public float horizontalNormalizedPosition
-        {
-            get { return m_NormalizedPosition.x; }
-            set { m_NormalizedPosition = new Vector2(value, m_NormalizedPosition.y); }
-        }
-
-        public float verticalNormalizedPosition
-        {
-            get { return m_NormalizedPosition.y; }
-            set { m_NormalizedPosition = new Vector2(m_NormalizedPosition.x, value); }
         }
     }
 }

@@ -9,9 +9,6 @@ namespace UnityEngine.UI
         [SerializeField]
         private int m_FontSize = 14;
 
-        [SerializeField]
-        private bool m_RichText = true;
-
         public virtual string text
         {
             get { return m_Text; }
@@ -22,12 +19,6 @@ namespace UnityEngine.UI
         {
             get { return m_FontSize; }
             set { m_FontSize = value; }
-        }
-
-        public bool supportRichText
-        {
-            get { return m_RichText; }
-            set { m_RichText = value; }
         }
     }
 }

@@ -65,33 +65,5 @@ namespace UnityEngine.UI
         {
             return Members().Exists(t => t.isOn);
         }
-
-        public IEnumerable<Toggle> ActiveToggles()
-        {
-            return Members().FindAll(t => t.isOn);
-        }
-
-        public Toggle GetFirstActiveToggle()
-        {
-            return Members().Find(t => t.isOn);
-        }
-
-        public void SetAllTogglesOff(bool sendCallback = true)
-        {
-            bool old = m_AllowSwitchOff;
-            m_AllowSwitchOff = true;
-            foreach (Toggle t in Members())
-            {
-                if (sendCallback)
-                {
-                    t.isOn = false;
-                }
-                else
-                {
-                    t.SetIsOnWithoutNotify(false);
-                }
-            }
-            m_AllowSwitchOff = old;
-        }
     }
 }

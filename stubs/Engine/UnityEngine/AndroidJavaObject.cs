@@ -50,11 +50,6 @@ namespace UnityEngine
             // There is no Java here; the call has nothing to do.
         }
 
-        public void SetStatic<T>(string fieldName, T val)
-        {
-            // There is no Java here; the call has nothing to do.
-        }
-
         public void Dispose()
         {
             // There is no Java here; the call has nothing to do.

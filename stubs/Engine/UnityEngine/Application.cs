@@ -12,11 +12,7 @@ namespace UnityEngine
         public static string identifier { get { return "com.sydatia.mergecar"; } }
         public static string version { get { return "1.0.0"; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; } = true;
 
         public static string persistentDataPath
         {

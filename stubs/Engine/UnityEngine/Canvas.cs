@@ -7,19 +7,10 @@ namespace UnityEngine
         [SerializeField]
         private int m_SortingOrder;
 
-        [SerializeField]
-        private bool m_OverrideSorting;
-
         public int sortingOrder
         {
             get { return m_SortingOrder; }
             set { m_SortingOrder = value; }
-        }
-
-        public bool overrideSorting
-        {
-            get { return m_OverrideSorting; }
-            set { m_OverrideSorting = value; }
         }
     }
 }

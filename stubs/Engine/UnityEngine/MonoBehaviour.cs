@@ -44,11 +44,6 @@ namespace UnityEngine
             Coroutines.Stop(this, routine);
         }
 
-        public void StopAllCoroutines()
-        {
-            Coroutines.StopAll(this);
-        }
-
         public void Invoke(string methodName, float time)
         {
             Invoker.Add(this, methodName, time, -1f);

@@ -20,11 +20,6 @@ namespace UnityEngine
             set { m_Name = value ?? ""; }
         }
 
-        public int GetInstanceID()
-        {
-            return m_InstanceID;
-        }
-
         // A real null, or an object that was destroyed, counts as null (Unity's rule).
         private static bool IsDead(Object o)
         {
@@ -198,16 +193,6 @@ namespace UnityEngine
                 return o;
             }
             return null;
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> list = new List<T>();
-            foreach (Object o in Scene.FindObjects(typeof(T)))
-            {
-                list.Add((T)o);
-            }
-            return list.ToArray();
         }
     }
 }

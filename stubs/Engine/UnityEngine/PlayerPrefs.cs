@@ -50,11 +50,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void Forget()
-        {
-            s_Store = null;
-        }
-
         private static void Remove(string key)
         {
             Data.ints.Remove(key);
@@ -66,13 +61,6 @@ namespace UnityEngine
         {
             Remove(key);
             Data.ints[key] = value;
-            Save();
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Remove(key);
-            Data.floats[key] = value;
             Save();
         }
 
@@ -88,32 +76,9 @@ namespace UnityEngine
             return Data.ints.TryGetValue(key, out int v) ? v : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return Data.floats.TryGetValue(key, out float v) ? v : defaultValue;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return Data.strings.TryGetValue(key, out string v) ? v : defaultValue;
-        }
-
-        public static bool HasKey(string key)
-        {
-            return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            s_Store = new Store();
-            s_LoadedFrom = FilePath;
-            Save();
         }
 
         public static void Save()

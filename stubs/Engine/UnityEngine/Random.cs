@@ -5,11 +5,6 @@ namespace UnityEngine
     {
         private static System.Random s_Random = new System.Random();
 
-        public static void InitState(int seed)
-        {
-            s_Random = new System.Random(seed);
-        }
-
         // Minimum inclusive, maximum exclusive; returns min when max <= min, as Unity does.
         public static int Range(int minInclusive, int maxExclusive)
         {

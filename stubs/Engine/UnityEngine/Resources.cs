@@ -75,10 +75,5 @@ namespace UnityEngine
             }
             return loaded;
         }
-
-        internal static void ClearCache()
-        {
-            s_Cache.Clear();
-        }
     }
 }

@@ -61,10 +61,5 @@ namespace DG.Tweening.Core
             s_Tweens.RemoveAll(t => t.m_Killed);
             return count;
         }
-
-        public static void Clear()
-        {
-            s_Tweens.Clear();
-        }
     }
 }
