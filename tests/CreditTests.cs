@@ -81,10 +81,21 @@ namespace Tests
         [Fact]
         public void AJackpotDrawSpendsAChanceAndShowsTheOutcome()
         {
+            string[] draw = { "wait 4", "click MainPanel/m_BtnAct", "wait 0.3", "click CreditJackpotPanel/m_BtnDraw", "wait 3", "show" };
             using (var game = new GameSession())
             {
-                string screen = game.Run("wait 4", "click MainPanel/m_BtnAct", "wait 0.3", "click CreditJackpotPanel/m_BtnDraw", "wait 3", "show");
+                // Every jackpot item gives at most one win's worth, the pieces as well as the coins.
+                foreach (string row in new[] { "\t0\t25\t", "\t0\t15\t", "\t0\t5\t", "\t1\t10\t" })
+                {
+                    game.EditData("Resources/Data/creditJackpotItem.txt", row + "0\t", row + "1\t");
+                }
+                string screen = game.Run(draw);
                 Assert.Contains("CreditJackpotPanel/m_TxtChance  Text \"剩余抽奖次数:7\"", screen);
+                Assert.Contains("CreditJackpotPopPanel/m_TxtDes  Text \"恭喜获得", screen);
+
+                // Every item has given its most: the draw falls back to a coin prize.
+                game.EditSave("CreditJackpotData", "\"m_DrawNum\":\\d+", "\"m_DrawNum\":100");
+                screen = game.Run(draw);
                 Assert.Contains("CreditJackpotPopPanel/m_TxtDes  Text \"恭喜获得", screen);
             }
         }
@@ -129,6 +140,7 @@ namespace Tests
         {
             using (var game = new GameSession())
             {
+                game.EditData("data/withdraw.json", "\"limit\": 0", "\"limit\": 1");
                 string screen = game.Run("wait 4", "click MainPanel/m_BtnMine", "click MyInfoPanel/m_BtnWithdraw", "wait 1.5",
                     "click CreditWithdrawPanel/m_BtnWithdraw", "wait 0.3", "click CreditWithdrawCommitPanel/m_BtnWithdraw", "show",
                     "type CreditWithdrawCommitPanel/m_InputName 张三", "type CreditWithdrawCommitPanel/m_InputID 110101199001011234",
@@ -137,6 +149,13 @@ namespace Tests
                 Assert.Contains("mission_id=withdraw_0_3&real_name=张三", game.ServerLog);
                 Assert.Contains("MainPanel/m_TxtCoins  Text \"金币: 0\"", screen);
                 Assert.DoesNotContain("== CreditWithdrawPanel ==", screen.Substring(screen.LastIndexOf("== MergePanel ==")));
+
+                // Every option has reached its limit: the panel still opens, with no option.
+                game.EditSave("CreditLocalData", "\"lstRecords\":\\[\"withdraw_0_3\"\\]",
+                    "\"lstRecords\":[\"withdraw_0_3\",\"withdraw_1\",\"withdraw_5\",\"withdraw_10\",\"withdraw_50\",\"withdraw_100\"]");
+                screen = game.Run("wait 4", "click MainPanel/m_BtnMine", "click MyInfoPanel/m_BtnWithdraw", "wait 1.5", "show");
+                Assert.Contains("CreditWithdrawPanel/m_TxtName  Text \"用户100001\"", screen);
+                Assert.DoesNotContain("Exception", game.GameLog);
             }
         }
 

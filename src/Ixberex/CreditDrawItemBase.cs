@@ -56,6 +56,11 @@ namespace Ixberex
 			}
 		}
 
+		private void OnDestroy()
+		{
+			TSingleton<EventSystem>.S.UnRegister(CreditEventID.CreditRefreshDrawTestDatas, TestCreditRefreshDrawTestDatas);
+		}
+
 		//测试结果逻辑
 		private void TestCreditRefreshDrawTestDatas(int key, params object[] para)
 		{

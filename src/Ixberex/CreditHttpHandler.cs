@@ -271,7 +271,7 @@ namespace Ixberex
             queryBody.Add(req.activity_id, actId);
             queryBody.Add(req.period_id, periodId);
 
-            RestClient.Request(GetRequestHelper_Get("/coupon/api/v1/activity_info", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get("/coupon/api/v1/activity_tickets", queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -446,6 +446,10 @@ namespace Ixberex
 
         string GetVersionCode()
         {
+            if (Application.platform != RuntimePlatform.Android)
+            {
+                return "0";
+            }
             var up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             return up.GetStatic<AndroidJavaObject>("currentActivity")
                 .Call<AndroidJavaObject>("getPackageManager").Call<AndroidJavaObject>("getPackageInfo", Application.identifier, 0)
@@ -729,7 +733,7 @@ namespace Ixberex
                     {
                         EventSystem.S.Send(CreditEventID.OnCreditRequestTimeout, missionId); 
                         TMonoSingleton<DataAnalysisMgr>.S.CustomEventDic("MissionsSubmitTimeOut", new Dictionary<string, string> {
-                            { "netstate", isNetConnect ?"true":"fasle"},
+                            { "netstate", isNetConnect ?"true":"false"},
                             { "missionID", missionId}
                         });
                         Log.e("missionID: " + missionId + reject.Message + " missionsubmit");

@@ -51,7 +51,7 @@ namespace Ixberex
                 tempWeightsId.Add(tempItemData.id);
             }
 
-            int border = RandomHelper.Range(0, tmpWeights[tmpWeights.Count - 1]);
+            int border = tmpWeights.Count > 0 ? RandomHelper.Range(0, tmpWeights[tmpWeights.Count - 1]) : 0;
             for (int i = 0; i < tmpWeights.Count; i++)
             {
                 if (border < tmpWeights[i])

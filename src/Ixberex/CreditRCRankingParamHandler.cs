@@ -40,9 +40,9 @@ namespace Ixberex
                 if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
                 {
                     var data = LitJson.JsonMapper.ToObject<RemoteConfResponse>(response.Text);
-                    PlayerPrefs.SetString("remote_conf_rankingusers", response.Text);
                     if (data != null && data.success && !string.IsNullOrEmpty(data.data.v))
                     {
+                        PlayerPrefs.SetString("remote_conf_rankingusers", response.Text);
                         m_Data = LitJson.JsonMapper.ToObject<RankParamsResponse>(data.data.v);
                         ExtractParams();
                         TSingleton<EventSystem>.S.Send(CreditEventID.OnCreditRemoteConfFetched_Ranking);

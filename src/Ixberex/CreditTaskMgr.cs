@@ -227,7 +227,7 @@ namespace Ixberex
                         break;
                 }
                 if(data.record.mission_id.Contains("work_")){
-                    TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.GetPropertyPanel, null, PropertyType.Coin, data.coin_delta, data.record.multiply > 1, data.record.id);
+                    TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.GetPropertyPanel, null, PropertyType.Coin, data.coin_delta, data.record.multiply > 1, data.record.mission_id, data.record.id);
                 }
             }
         }

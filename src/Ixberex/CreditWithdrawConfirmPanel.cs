@@ -61,6 +61,7 @@ namespace Ixberex
             if (m_CanWithdraw)
             {
                 CloseSelfPanel();
+                UIMgr.S.OpenTopPanel<CreditUI>(CreditUI.CreditWithdrawCommitPanel, null, m_MissionId);
             }
             else
             {

@@ -142,7 +142,7 @@ namespace Ixberex
                 }
             }
 
-            m_TxtNeed.text = $"所需金币 {m_CurItem.needPt}";
+            m_TxtNeed.text = $"所需金币 {m_CurItem?.needPt}";
         }
 
         private void OnCreditInviteInfoFetched(int key, params object[] args)
@@ -157,7 +157,7 @@ namespace Ixberex
                 {
                     m_CanWithdraw = true;
                 }
-                else if (m_CurItem.cash <= 1)
+                else if (m_CurItem != null && m_CurItem.cash <= 1)
                 {
                     m_CanWithdraw = true;
                 }

@@ -75,6 +75,9 @@ namespace Ixberex
 
         private void SetSignState(bool isSigned, bool isSignAble)
         {
+            // The scale loop below never ends, so any running tween is killed first. Without
+            // this, repeated SetView calls would stack loops and a signed tile would go on pulsing.
+            m_BtnSign.transform.DOKill();
             if (isSigned)
             {   //已达到并且领取
                 m_BtnSign.interactable = false;
@@ -82,9 +85,6 @@ namespace Ixberex
             }
             else
             {
-                // The scale loop below never ends, so any running tween is killed first. Without
-                // this, repeated SetView calls would stack loops.
-                m_BtnSign.transform.DOKill();
                 if (isSignAble)
                 {   //已达到未领取
                     // Signing unlocks once passMin reaches 10. Until then the label shows

@@ -60,12 +60,12 @@ namespace Ixberex
                     {
                         string retStr = DateFormatHelper.FormatTime((int)ts.TotalSeconds, true);
                         m_CallBack(retStr);
+                    }
 
-                        if (ts.TotalSeconds <= 0) // 打工完成
-                        {
-                            m_Recorder?.EndWork();
-                            TSingleton<EventSystem>.S.Send(CreditEventID.OnCreditWorkDone, m_Recorder.id);
-                        }
+                    if (ts.TotalSeconds <= 0) // 打工完成
+                    {
+                        m_Recorder?.EndWork();
+                        TSingleton<EventSystem>.S.Send(CreditEventID.OnCreditWorkDone, m_Recorder.id);
                     }
                 }, 1, (int)ts.TotalSeconds + 1);
             }

@@ -56,6 +56,15 @@ namespace Ixberex
             this.RegisterEvent(CreditEventID.OnCreditWorkStart, OnCreditWorkStart);
         }
 
+        protected override void OnClose()
+        {
+            base.OnClose();
+            for (int i = 0; i < DataClassHandler<CreditWorkData>.data.m_LstWorkData.Count; i++)
+            {
+                DataClassHandler<CreditWorkData>.data.m_LstWorkData[i].Handler.CancleCallBack(UpdateTimeRemain);
+            }
+        }
+
         void OnCreditWorkStart(int key, params object[] param)
         {
             if (!DataClassHandler<CreditWorkData>.data.GetWorkItemDatas().ContainsKey(DataClassHandler<CreditWorkData>.data.m_CurrentWorkDataIndex)) return;
@@ -98,7 +107,7 @@ namespace Ixberex
                 m_StateTxt.text = $"{TDCreditLanguageTable.Get(temp.Conf.title)}中";
                 RegieterTimeRemain(temp);
             }
-            else
+            else if (DataClassHandler<CreditWorkData>.data.m_CurrentWorkDataIndex == -1)
             {
                 m_StateTxt.color = m_TimerTxt.color = "C0C0C0".HexToColor();
                 m_StateTxt.text = "空闲中...";
