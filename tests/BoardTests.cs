@@ -83,9 +83,13 @@ namespace Tests
         {
             using (var game = new GameSession())
             {
+                // Every popup is one where the remote config may ask for the other ad view.
+                game.EditData("data/remoteconf.json", "\"ctrup_frequency\": \"6|4\"", "\"ctrup_frequency\": \"1|0\"");
                 string screen = game.Run(Commands("wait 3", Buy(10), "click MainPanel/m_BtnGasNotEnough",
                     "wait 0.5", "click GetPropertyPanel/m_BtnDouble", "wait 0.5", "show"));
                 Assert.Contains("FloatMessage/Text  Text \"福气值+", screen);
+                // No energy had been taken from an ad yet, so the energy popup keeps the plain view.
+                Assert.Contains("mix view m_AdView (MainMixView) shown", game.GameLog);
             }
         }
 

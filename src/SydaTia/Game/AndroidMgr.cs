@@ -20,6 +20,10 @@ namespace SydaTia.Game
 
             AndroidJavaClass settingsSecure = new AndroidJavaClass("android.provider.Settings$Secure");
             string android_id = settingsSecure.CallStatic<string>("getString", contentResolver, "android_id");
+            settingsSecure.Dispose();
+            contentResolver.Dispose();
+            currentActivity.Dispose();
+            jcup.Dispose();
 
             return android_id;
         }

@@ -25,6 +25,11 @@ namespace SydaTia.Game
             UpdateHeadImage(0, "");
         }
 
+        void OnDestroy()
+        {
+            TSingleton<EventSystem>.S.UnRegister(CreditEventID.OnCreditUserInfoFetched, UpdateHeadImage);
+        }
+
         private void UpdateHeadImage(int key, params object[] parm)
         {
             if (m_VxName != null)

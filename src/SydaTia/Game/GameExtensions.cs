@@ -117,7 +117,7 @@ namespace SydaTia.Game
         /// </summary>
         public static string[] dicimalToFraction(float inNum)
         {
-            string[] ss = inNum.ToString().Split('.');
+            string[] ss = inNum.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
 
             if (ss.Length < 2) {
                 return new string[] { ss[0], "1" };

@@ -88,6 +88,7 @@ namespace SydaTia.Game
             RegisterEvent<CreditEventID>(CreditEventID.OnOfflineBack, OnOfflineBack);
             RegisterEvent<CreditEventID>(CreditEventID.OnCreditPtUpdate, UpdateFormula);
             RegisterEvent<SDKEventID>(SDKEventID.OnMixViewViewClicked, OnClick);
+            m_Type = args[0].ToString().GetStringEnum<PropertyType>();
             if (IsGasTaken() && TSingleton<CreditRemoteConfMgr>.S.coinCtrHandler.ctrUpDuration > 0 && count % TSingleton<CreditRemoteConfMgr>.S.coinCtrHandler.ctrUpDuration == TSingleton<CreditRemoteConfMgr>.S.coinCtrHandler.ctrUpStart)
             {
                 m_CuurrentView = m_AdViewFake;

@@ -142,8 +142,7 @@ namespace SydaTia.Game
 			// Withdraw is passed as the argument so the type check in UpdateWithdrawState passes
 			// on open.
 			UpdateWithdrawState(0, CreditRemoteConfType.Withdraw);
-			// The portrait is not set on open. It changes only when OnCreditUserInfoFetched
-			// arrives.
+			OnUserInfoUpdate(0);
 			OnGasUpdate(0);
 			// Setting isOn fires onValueChanged when the value differs, so the music flag is then
 			// set to match the sound flag.

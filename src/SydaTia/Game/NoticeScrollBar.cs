@@ -29,6 +29,11 @@ namespace SydaTia.Game
 			}
 		}
 
+		private void OnDestroy()
+		{
+			TSingleton<EventSystem>.S.UnRegister(CreditEventID.OnCreditRemoteConfFetched_Notice, UpdateNoticeStates);
+		}
+
 		public void UpdateUI()
 		{
 			UpdateNoticeStates(0);
@@ -44,12 +49,16 @@ namespace SydaTia.Game
 			else
 			{
 				m_ScrollNoticeStr = TSingleton<CreditRemoteConfMgr>.S.noticeHandler.noticeStrArr;
+				m_CurNoticeIndex = 0;
 				ScrollNoticStart();
 			}
 		}
 
 		private void ScrollNoticStart()
 		{
+			TMonoSingleton<Timer>.S.Cancel(m_NoticeFetchTimeId);
+			TMonoSingleton<Timer>.S.Cancel(m_NoticeScrollTimeId);
+			m_ScrollBarText.transform.DOKill();
 			m_NoticeFetchTimeId = TMonoSingleton<Timer>.S.Post2Really(c =>
 			{
 				if (m_ScrollNoticeStr.Length == 0)

@@ -5,7 +5,7 @@ namespace SydaTia.Game
     /// </summary>
     public class Redeem_Cash
     {
-        public const string Port_Name = " /f_withdraw/api/v1/request_cash_withdraw";
+        public const string Port_Name = "/f_withdraw/api/v1/request_cash_withdraw";
 
         public const string Port_REQUEST_TYPE = "GET";
 

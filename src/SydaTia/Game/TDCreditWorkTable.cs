@@ -40,8 +40,7 @@ namespace SydaTia.Game
         /// <summary>
         /// Builds the serverId index from the rows already parsed, so call it after Parse. A
         /// repeated serverId keeps the first row. Every row needs a ServerId, because a null key
-        /// makes ContainsKey throw. Parse does not clear this index, so entries added before a
-        /// reload remain.
+        /// makes ContainsKey throw. Parse clears this index, so build it again after a reload.
         /// </summary>
         public static void InitAchievementServerDict() {
             for (int i = 0; i < m_DataList.Count; i++)
@@ -75,12 +74,13 @@ namespace SydaTia.Game
 		}
 
 		/// <summary>
-		/// Parse clears only the id cache and the list, not the serverId index.
+		/// Parse clears the id cache, the list and the serverId index.
 		/// </summary>
 		public static void Parse(byte[] fileData)
 		{
 			m_DataCache.Clear();
 			m_DataList.Clear();
+			m_DictServerWork.Clear();
 
 			DataStreamReader dataR = new DataStreamReader(fileData);
 			int rowCount = dataR.GetRowCount();

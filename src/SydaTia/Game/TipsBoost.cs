@@ -69,6 +69,11 @@ namespace SydaTia.Game
             OnGasUpdate(0, "");
         }
 
+        private void OnDestroy()
+        {
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnGasAdd, OnGasUpdate);
+        }
+
         private void AddBoostTime(int time)
         {
             GameData data = DataClassHandler<GameData>.data;

@@ -55,7 +55,7 @@ namespace SydaTia.Game
             return gas;
         }
 
-        public void HideCoin(WorldUI_PopGas handler)
+        public void HideCoin(WorldUI_PopCoin handler)
         {
             handler.Hide();
         }

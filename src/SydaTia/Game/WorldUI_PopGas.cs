@@ -23,6 +23,7 @@ namespace SydaTia.Game
             m_TxtGas.text = string.Format("+{0}", str);
             transform.localScale = Vector3.zero;
             m_TxtGas.DOKill();
+            m_ImgGas.DOKill();
             transform.DOKill();
             FadeUp();
         }
