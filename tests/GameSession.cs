@@ -111,7 +111,11 @@ namespace Tests
                 player.StandardInput.Write(string.Join("\n", commands) + "\n");
                 player.StandardInput.Close();
                 string output = player.StandardOutput.ReadToEnd();
-                player.WaitForExit(120000);
+                // The timed wait returns before the last error lines are read; the plain one waits for them.
+                if (player.WaitForExit(120000))
+                {
+                    player.WaitForExit();
+                }
                 lock (err) { GameLog = err.ToString(); }
                 return output;
             }
