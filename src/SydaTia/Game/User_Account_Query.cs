@@ -13,7 +13,7 @@ namespace SydaTia.Game
         /// </summary>
         public Account_User_Query_Data_Receive(string json)
         {
-            Dictionary<string, object> obj = MiniJSONV_Json.Deserialize(json) as Dictionary<string, object>;
+            Dictionary<string, object> obj = MiniJSON.Json.Deserialize(json) as Dictionary<string, object>;
             userToken = obj["userToken"].ToString();
             
             List<object> arr = obj["userData"] as List<object>;

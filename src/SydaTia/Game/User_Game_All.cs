@@ -12,7 +12,7 @@ namespace SydaTia.Game
         /// </summary>
         public Game_All_Data(string json)
         {
-            Dictionary<string, object> obj = MiniJSONV_Json.Deserialize(json) as Dictionary<string, object>;
+            Dictionary<string, object> obj = MiniJSON.Json.Deserialize(json) as Dictionary<string, object>;
             game_Info_Datas = new List<Game_Info_Data>();
 
             List<object> tempList = obj["game_lists"] as List<object>;
