@@ -134,7 +134,7 @@ namespace Ixberex
 
             drawData.SetDirtyRecorder(PlayerInfoMgr.dataDirtyRecorder);
 
-            if (withdrawSignData.isOverOneDay() && withdrawSignData.signId < 10)
+            if (withdrawSignData.isOverOneDay() && withdrawSignData.signId < CreditDefine.WITHDRAW_SIGN_DAY_NEED)
             {
                 withdrawSignData.ResetSignId();
             }

@@ -2,7 +2,7 @@ namespace Ixberex
 {
     /// <summary>
     /// Panel ids of the credit module, registered in CreditMgr with UIDataTable. GetPropertyPanel
-    /// compares the top panel id with 400023, the mix-ad panel, so the numbers are fixed.
+    /// compares the top panel id with CreditMixAdDisplayPanel, so the numbers are fixed.
     /// CreditWheelPanel and CreditAchievementPanel are the panels without an id in the scripts.
     /// </summary>
     public enum CreditUI

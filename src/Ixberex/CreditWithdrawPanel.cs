@@ -219,7 +219,7 @@ namespace Ixberex
             if (m_CurItem != null)
             { 
                 // 金币提现跳过检测
-                if (m_CurItem.cash <= 1 || DataClassHandler<CreditLocalData>.data.withdrawSignData.signId >= 10)
+                if (m_CurItem.cash <= 1 || DataClassHandler<CreditLocalData>.data.withdrawSignData.signId >= CreditDefine.WITHDRAW_SIGN_DAY_NEED)
                 {
                     if (DataClassHandler<CreditLocalData>.data.GetPts() < m_CurItem.needPt)
                     {

@@ -89,7 +89,7 @@ namespace Ixberex
                 {   //已达到未领取
                     // Signing unlocks once passMin reaches 10. Until then the label shows
                     // progress, e.g. 4/10分钟.
-                    if (TSingleton<CreditTickMgr>.S.passMin >= 10)
+                    if (TSingleton<CreditTickMgr>.S.passMin >= CreditDefine.WITHDRAW_SIGN_PLAYTIME_NEED)
                     {//完成条件
                         m_BtnSign.interactable = true;
                         m_BtnSign.transform.DOScale(Vector3.one * 1.02f, 0.8f).SetLoops(-1, LoopType.Yoyo);
@@ -98,7 +98,7 @@ namespace Ixberex
                     else
                     {//未完成条件
                         m_BtnSign.interactable = false;
-                        m_TxtProgress.text = string.Format("{0}/{1}分钟", TSingleton<CreditTickMgr>.S.passMin, 10);
+                        m_TxtProgress.text = string.Format("{0}/{1}分钟", TSingleton<CreditTickMgr>.S.passMin, CreditDefine.WITHDRAW_SIGN_PLAYTIME_NEED);
                     }
 
                 }

@@ -89,11 +89,11 @@ namespace Ixberex
         {
             CreditWorkItemPop item = Instantiate(m_IetmPopPrefab).GetComponent<CreditWorkItemPop>();
             item.Init(this, temp);
-            if (temp.Conf.rewardType == 2)
+            if (temp.Conf.rewardType == (int)WorkRewardType.GameToken)
             {
                 item.transform.SetParent(m_GameRePos);
             }
-            else if (temp.Conf.rewardType == 1)
+            else if (temp.Conf.rewardType == (int)WorkRewardType.Gold)
             {
                 item.transform.SetParent(m_CoinPos);
             }

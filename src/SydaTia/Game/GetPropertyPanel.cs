@@ -117,7 +117,7 @@ namespace SydaTia.Game
 
         private void OnClick(int key, params object[] param)
         {
-            if (TMonoSingleton<UIMgr>.S.FindTopPanel<int>() == 400023)
+            if (TMonoSingleton<UIMgr>.S.FindTopPanel<int>() == (int)CreditUI.CreditMixAdDisplayPanel)
             {
                 return;
             }
