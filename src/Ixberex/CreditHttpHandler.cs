@@ -22,7 +22,7 @@ namespace Ixberex
 
             queryBody.Add(req.prize_id, prize_id);
 
-            RestClient.Request(GetRequestHelper_Get("/activity/api/v1/get_prize_status", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.GET_PRIZE_STATUS, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -74,7 +74,7 @@ namespace Ixberex
 
             queryBody.Add(req.prize_ids, prize_id);
 
-            RestClient.Request(GetRequestHelper_Get("/activity/api/v1/get_prizes_status", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.GET_PRIZES_STATUS, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -127,7 +127,7 @@ namespace Ixberex
             queryBody.Add(req.user_id, user_id);
             queryBody.Add(req.prize_id, prize_id);
 
-            RestClient.Request(GetRequestHelper_Get("/activity/api/v1/report_collect_prize", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.REPORT_COLLECT_PRIZE, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -180,7 +180,7 @@ namespace Ixberex
             queryBody.Add(req.user_id, user_id);
             queryBody.Add(req.prize_id, prize_id);
 
-            RestClient.Request(GetRequestHelper_Get("/activity/api/v1/report_claim_prize", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.REPORT_CLAIM_PRIZE, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -235,7 +235,7 @@ namespace Ixberex
             var req = new CreditHttpPortData.Get_Coupon_Act_Info.DataSend();
             var queryBody = GetCommonQueryBody();
             queryBody.Add(req.activity_id, actId);
-            RestClient.Request(GetRequestHelper_Get("/coupon/api/v1/activity_info", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.GET_COUPON_ACT_INFO, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -271,7 +271,7 @@ namespace Ixberex
             queryBody.Add(req.activity_id, actId);
             queryBody.Add(req.period_id, periodId);
 
-            RestClient.Request(GetRequestHelper_Get("/coupon/api/v1/activity_tickets", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.GET_COUPON_ACT_TICKETS, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -310,7 +310,7 @@ namespace Ixberex
             queryBody.Add(req.user_id, userId);
             queryBody.Add(req.ticket_id, ticketId);
 
-            RestClient.Request(GetRequestHelper_Get("/coupon/api/v1/request_ticket", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.REQUEST_COUPON_TICKET, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -350,7 +350,7 @@ namespace Ixberex
                 queryBody.Add(req.show_used, showUsed);
             }
 
-            RestClient.Request(GetRequestHelper_Get("/coupon/api/v1/get_user_tickets", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.GET_USER_COUPON_TICKETS, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -391,7 +391,7 @@ namespace Ixberex
             queryBody.Add(req.mission_id, missionId);
             queryBody.Add(req.ticket_record_id, tId);
 
-            RestClient.Request(GetRequestHelper_Get("/withdraw/api/v1/ticket_withdraw", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.COUPON_TICKET_WITHDRAW, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -517,7 +517,7 @@ namespace Ixberex
 
         public void HealthCheck(Action<string> callback, Action callbackFail = null)
         {
-            RestClient.Request(GetRequestHelper_Get("/common/api/v1/health_check", null)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.HEALTH_CHECK, null)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -561,7 +561,7 @@ namespace Ixberex
             queryBody.Add(req.user_id, userId);
             queryBody.Add(req.code, code);
 
-            RestClient.Request(GetRequestHelper_Get("/invitation/api/v1/bind_invitation_code", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.BIND_INVITE, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -613,7 +613,7 @@ namespace Ixberex
                 queryBody.Add(req.page_size, pageSize.ToString());
             }
 
-            RestClient.Request(GetRequestHelper_Get("/invitation/api/v1/get_invitation_records", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.GET_INVITE_RECORDS, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -657,7 +657,7 @@ namespace Ixberex
             var queryBody = GetCommonQueryBody();
             queryBody.Add(req.user_id, userId);
 
-            RestClient.Request(GetRequestHelper_Get("/mission/api/v1/get_info", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.GET_MISSION_INFO, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -701,7 +701,7 @@ namespace Ixberex
             queryBody.Add(req.bonus, bonus.ToString());
             queryBody.Add(req.channel, CustomExtensions.GetSDKChannel());
 
-            RestClient.Request(GetRequestHelper_Get("/mission/api/v1/submit", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.MISSION_SUBMIT, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -757,7 +757,7 @@ namespace Ixberex
             queryBody.Add(req.multiple, multi.ToString());
             queryBody.Add(req.record_id, recordId);
 
-            RestClient.Request(GetRequestHelper_Get("/mission/api/v1/multiply", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.MISSION_SUBMIT_MULTIPLY, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -803,7 +803,7 @@ namespace Ixberex
             queryBody.Add(req.page_size, size.ToString());
             queryBody.Add(req.page_index, index.ToString());
 
-            RestClient.Request(GetRequestHelper_Get("/mission/api/v1/query", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.MISSION_QUERY, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -841,7 +841,7 @@ namespace Ixberex
             queryBody.Add(req.mission_id, missionId);
             queryBody.Add(req.days, days.ToString());
 
-            RestClient.Request(GetRequestHelper_Get("/mission/api/v1/count", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.MISSION_COUNT, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -872,7 +872,7 @@ namespace Ixberex
             queryBody.Add(req.key, key);
             queryBody.Add(req.value, val);
 
-            RestClient.Request(GetRequestHelper_Get("/app_login/api/v1/store_data", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.STORE_DATA, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -908,7 +908,7 @@ namespace Ixberex
             var queryBody = GetCommonQueryBody();
             queryBody.Add(req.user_id, userId);
             queryBody.Add(req.key, key);
-            RestClient.Request(GetRequestHelper_Get("/app_login/api/v1/retrieve_data", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.RETRIEVE_DATA, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -948,7 +948,7 @@ namespace Ixberex
             queryBody.Add(req.is_risky, "0");
 
 
-            RestClient.Request(GetRequestHelper_Get("/app_login/api/v1/register", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.REGISTER_GUEST, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -990,7 +990,7 @@ namespace Ixberex
             queryBody.Add(req.bind_type, social);
             queryBody.Add(req.bind_code, code);
 
-            RestClient.Request(GetRequestHelper_Get("/app_login/api/v1/register_by_sns", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.REGISTER_GUEST_SNS, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -1028,7 +1028,7 @@ namespace Ixberex
             var queryBody = GetCommonQueryBody();
             queryBody.Add(req.user_id, userId);
 
-            RestClient.Request(GetRequestHelper_Get("/app_login/api/v1/user_info", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.GET_USER_INFO, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -1068,7 +1068,7 @@ namespace Ixberex
             queryBody.Add(req.bind_code, code);
 
 
-            RestClient.Request(GetRequestHelper_Get("/app_login/api/v1/bind", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.BIND_SNS, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -1107,7 +1107,7 @@ namespace Ixberex
             queryBody.Add(req.bind_type, social);
             queryBody.Add(req.bind_code, code);
 
-            RestClient.Request(GetRequestHelper_Get("/app_login/api/v1/bind_check", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.BIND_SNS_CHECK, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -1136,7 +1136,7 @@ namespace Ixberex
             queryBody.Add(req.ensure_sns, ensure_sns.ToString());
             queryBody.Add(req.condition, condition);
 
-            RestClient.Request(GetRequestHelper_Get("/app_login/api/v1/user_ranking", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.USER_RANKING, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -1175,7 +1175,7 @@ namespace Ixberex
             var queryBody = GetCommonQueryBody();
             queryBody.Add(req.user_id, userId);
 
-            RestClient.Request(GetRequestHelper_Get("/withdraw/api/v1/get_info", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.GET_WITHDRAW_INFO, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -1219,7 +1219,7 @@ namespace Ixberex
             queryBody.Add(req.comment, comment);
             queryBody.Add(req.channel, CustomExtensions.GetSDKChannel());
 
-            RestClient.Request(GetRequestHelper_Get("/withdraw/api/v1/request_withdraw", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.REQUEST_WITHDRAW, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))
@@ -1268,7 +1268,7 @@ namespace Ixberex
                 queryBody.Add(req.comment, comment);
             }
 
-            RestClient.Request(GetRequestHelper_Get("/withdraw/api/v1/request_exchange", queryBody)).Then(
+            RestClient.Request(GetRequestHelper_Get(CreditHttpApiPath.REQUEST_EXCHANGE, queryBody)).Then(
                 response =>
                 {
                     if (response.StatusCode == 200 && string.IsNullOrEmpty(response.Error))

@@ -239,7 +239,7 @@ namespace Ixberex
 
             if (netData.is_new)
             {
-                TSingleton<CreditServerMgr>.S.MissionSubmit("initial_coin", 0, 0, 1);
+                TSingleton<CreditServerMgr>.S.MissionSubmit(CreditDefine.MISSION_INIT_COIN, 0, 0, 1);
                 TMonoSingleton<DataAnalysisMgr>.S.SatoriEvt_FirstGetCoin();
             }
 

@@ -41,7 +41,7 @@ namespace Ixberex
         /// <param name="wechatId"></param>
         public void Init(string wechatId=null)
         {
-            if (CustomExtensions.CheckIsNewDay("Creditest_StartDate")>0)
+            if (CustomExtensions.CheckIsNewDay(CreditDefine.SIGN_DAY_KEY)>0)
             {
                 DataClassHandler<CreditLocalData>.data.ResetDailyParams();
             }
@@ -157,7 +157,7 @@ namespace Ixberex
             }
 
             string taskId = args[0].ToString();
-            if (taskId.Contains("daily") && !taskId.Contains("act_"))
+            if (taskId.Contains("daily") && !taskId.Contains(CreditDefine.MISSION_JACKPOT))
             {
                 taskId = CreditUtils.GetStagedMissionId(taskId);
             }

@@ -60,7 +60,7 @@ namespace Ixberex
             if (m_Clicked)
                 return;
             m_Clicked = true;
-            TSingleton<CreditServerMgr>.S.MissionSubmit("daily_popcoin", m_Reward, 0, 1);
+            TSingleton<CreditServerMgr>.S.MissionSubmit(CreditDefine.MISSION_DAILY_POPCOIN, m_Reward, 0, 1);
             Hide();
             TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("PopPrizeClick", gameObject.name);
         }

@@ -115,7 +115,7 @@ namespace Ixberex
 
         public void RegisterWechat(string appId, string code)
         {
-            m_HttpHandler.RegisterGuest(appId, code, "wechat",
+            m_HttpHandler.RegisterGuest(appId, code, CreditDefine.SOCIAL_WECHAT,
                 (CreditHttpPortData.UserDataReceive data) =>
                 {
                     if (IsResponeseCodeOk(data.code, data.msg) && data.data != null)
@@ -144,7 +144,7 @@ namespace Ixberex
             }
 
             m_HttpHandler.BindSocial(appId, DataClassHandler<CreditLocalData>.data.userId, code,
-                "wechat", HandleUserData);
+                CreditDefine.SOCIAL_WECHAT, HandleUserData);
         }
 
         public void GetUserInfo()

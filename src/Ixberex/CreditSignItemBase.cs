@@ -61,7 +61,7 @@ namespace Ixberex
         private void OnBtnSignClick()
         {
             //打卡
-            TSingleton<CreditServerMgr>.S.MissionSubmit(string.Format("{0}{1}", "sign_", DataClassHandler<CreditLocalData>.data.signData.signId + 1), 0, 0, 1);
+            TSingleton<CreditServerMgr>.S.MissionSubmit(string.Format("{0}{1}", CreditDefine.MISSION_SIGN, DataClassHandler<CreditLocalData>.data.signData.signId + 1), 0, 0, 1);
             TMonoSingleton<DataAnalysisMgr>.S.SatoriEvt_CheckIn(m_Day.ToString());
         }
 

@@ -82,7 +82,7 @@ namespace Ixberex
         {
             if (args == null || args.Length == 0) return;
 
-            TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.CreditCommonPopPanel, null, "网络请求超时，请重试");
+            TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.CreditCommonPopPanel, null, CreditDefine.CODE_MISSION_REQUEST_TIMEOUT);
         }
         void OnCreditTaskTrigger(int key, params object[] args)
         {
@@ -110,7 +110,7 @@ namespace Ixberex
                 string limitType = serverMission.data[i].limit_type;
                 switch (limitType)
                 {
-                    case "global":
+                    case CreditDefine.MISSION_TYPE_GLOBAL:
                         if (TDCreditSignTable.GetConfByServerId(serverMission.data[i].id) != null
                             && !m_DictSignValues.ContainsKey(serverMission.data[i].id))
                             m_DictSignValues.Add(serverMission.data[i].id, (int)serverMission.data[i].bonus);
@@ -128,7 +128,7 @@ namespace Ixberex
                             }
                         }
                         break;
-                    case "daily":
+                    case CreditDefine.MISSION_TYPE_DAILY:
                         string dailyServerID = serverMission.data[i].id;
                         for (int j = 0; j < TDCreditTaskTable.dataList.Count; j++)
                         {
@@ -174,49 +174,49 @@ namespace Ixberex
                 CreditHttpPortData.Mission_Submit.SubData data = (CreditHttpPortData.Mission_Submit.SubData)args[0];
                 if (data == null) return;
 
-                if (data.record.mission_id.Equals("act_chancedaily"))
+                if (data.record.mission_id.Equals(CreditDefine.MISSION_JACKPOT_CHANCE))
                     DataClassHandler<CreditJackpotData>.data.ResetData();
-                if (data.record.mission_id.Equals("act_chancevideo"))
+                if (data.record.mission_id.Equals(CreditDefine.MISSION_JACKPOT_VIDEO_CHANCE))
                     DataClassHandler<CreditJackpotData>.data.AddVideoChance();
                 switch (data.record.mission_id)
                 {
-                    case "daily_dropcoin":
+                    case CreditDefine.MISSION_DAILY_DROPCOIN:
                         if (data.coin_delta <= 0) return;
                         TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.GetPropertyPanel, null, PropertyType.Coin, data.coin_delta, true, data.record.mission_id, data.record.id);
                         return;
-                    case "daily_popcoin":
+                    case CreditDefine.MISSION_DAILY_POPCOIN:
                         TSingleton<FloatMessage>.S.ShowMsg($"金币+{data.coin_delta}");
                         return;
-                    case "egg":
+                    case CreditDefine.MISSION_EGG:
                         if (data.coin_delta <= 0) return;
                         TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.GetPropertyPanel, null, PropertyType.Coin, data.coin_delta);
                         return;
-                    case "act_coinsbox":
+                    case CreditDefine.MISSION_JACKPOT_COINBAG:
                         TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.GetPropertyPanel, null, PropertyType.Coin, data.coin_delta);
                         return;
                     default:
-                        if (data.record.mission_id.Contains("draw_sign"))
+                        if (data.record.mission_id.Contains(CreditDefine.MISSION_WITHDRAW_SIGN))
                         {
                             DataClassHandler<CreditLocalData>.data.withdrawSignData.DoSign();
                             TSingleton<EventSystem>.S.Send(CreditEventID.OnCreditDoWithdrawSign);
                             TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("DoWithdrawSign", data.record.mission_id);
                         }
-                        else if (data.record.mission_id.Contains("sign_"))
+                        else if (data.record.mission_id.Contains(CreditDefine.MISSION_SIGN))
                         {
                             TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.GetPropertyPanel, null, PropertyType.Coin, data.coin_delta, true, data.record.mission_id, data.record.id);
                             DataClassHandler<CreditLocalData>.data.signData.DoSign();
                             TSingleton<EventSystem>.S.Send(CreditEventID.OnCreditDoSign);
                             TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("DoSign", data.record.mission_id);
                         }
-                        else if (data.record.mission_id.Contains("egg") && !data.record.mission_id.Contains("daily"))
+                        else if (data.record.mission_id.Contains(CreditDefine.MISSION_EGG) && !data.record.mission_id.Contains("daily"))
                         {
                             TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.GetPropertyPanel, null, PropertyType.Coin, data.coin_delta);
                         }
-                        else if (data.record.mission_id.Contains("daily_dropcoin"))
+                        else if (data.record.mission_id.Contains(CreditDefine.MISSION_DAILY_DROPCOIN))
                         {
                             TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.GetPropertyPanel, null, PropertyType.Coin, data.coin_delta, true, data.record.mission_id, data.record.id);
                         }
-                        else if (data.record.mission_id.Contains("act_"))
+                        else if (data.record.mission_id.Contains(CreditDefine.MISSION_JACKPOT))
                         {
                             TSingleton<EventSystem>.S.Send(CreditEventID.OnJackPotActDone, data.record.mission_id, data.record.id);
                         }
@@ -226,7 +226,7 @@ namespace Ixberex
                         }
                         break;
                 }
-                if(data.record.mission_id.Contains("work_")){
+                if(data.record.mission_id.Contains(CreditDefine.MISSION_WORK)){
                     TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.GetPropertyPanel, null, PropertyType.Coin, data.coin_delta, data.record.multiply > 1, data.record.mission_id, data.record.id);
                 }
             }
@@ -259,7 +259,7 @@ namespace Ixberex
             switch (c)
             {
                 case CreditResponseDataCode.CODE_MISSION_BONUS_MAX:
-                    TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.CreditCommonPopPanel, null, "超出限额");
+                    TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.CreditCommonPopPanel, null, CreditDefine.CODE_MISSION_BONUS_MAX);
                     break;
                 case CreditResponseDataCode.CODE_MISSION_GLOBAL_COUNT:
                     HandleGlobalMissionFailed(missionId);
@@ -273,17 +273,17 @@ namespace Ixberex
         }
         void HandleGlobalMissionFailed(string missionId)
         {
-            if (missionId.Contains("draw_sign"))
+            if (missionId.Contains(CreditDefine.MISSION_WITHDRAW_SIGN))
             {
                 DataClassHandler<CreditLocalData>.data.withdrawSignData.DoSign();
                 TSingleton<EventSystem>.S.Send(CreditEventID.OnCreditDoWithdrawSign);
-                TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.CreditCommonPopPanel, null, "今天已经签过到啦,请勿重复签到");
+                TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.CreditCommonPopPanel, null, CreditDefine.CODE_MISSION_SIGNED);
             }
-            else if (missionId.Contains("sign_"))
+            else if (missionId.Contains(CreditDefine.MISSION_SIGN))
             {
                 DataClassHandler<CreditLocalData>.data.signData.DoSign();
                 TSingleton<EventSystem>.S.Send(CreditEventID.OnCreditDoSign);
-                TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.CreditCommonPopPanel, null, "今天已经签过到啦,请勿重复签到");
+                TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.CreditCommonPopPanel, null, CreditDefine.CODE_MISSION_SIGNED);
             }
             else
             {
@@ -291,30 +291,30 @@ namespace Ixberex
                 if (achiConf != null)
                 {
                     DataClassHandler<CreditLocalData>.data.achievementData.GetAchieveRecorder(achiConf.id).GetReward();
-                    TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.CreditCommonPopPanel, null, "这个任务奖励已经领取过啦");
+                    TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.CreditCommonPopPanel, null, CreditDefine.CODE_MISSION_GLOBAL_COUNT);
                 }
             }
         }
         void HandleDailyMissionFailed(string missionId)
         {
             bool toShowMsg = false;
-            if (missionId == "daily_dropcoin" || missionId == "daily_popcoin" || missionId == "egg")
+            if (missionId == CreditDefine.MISSION_DAILY_DROPCOIN || missionId == CreditDefine.MISSION_DAILY_POPCOIN || missionId == CreditDefine.MISSION_EGG)
             {
                 toShowMsg = true;
             }
-            else if (missionId.Contains("egg") && !missionId.Contains("daily"))
+            else if (missionId.Contains(CreditDefine.MISSION_EGG) && !missionId.Contains("daily"))
             {
                 toShowMsg = true;
             }
-            else if (missionId.Contains("daily_dropcoin"))
+            else if (missionId.Contains(CreditDefine.MISSION_DAILY_DROPCOIN))
             {
                 toShowMsg = true;
             }
-            else if (missionId.Contains("act_"))
+            else if (missionId.Contains(CreditDefine.MISSION_JACKPOT))
             {
-                if(!missionId.Equals("act_chancedaily"))
+                if(!missionId.Equals(CreditDefine.MISSION_JACKPOT_CHANCE))
                     toShowMsg = true;
-                if(missionId.Equals("act_chancevideo"))
+                if(missionId.Equals(CreditDefine.MISSION_JACKPOT_VIDEO_CHANCE))
                 {
                     DataClassHandler<CreditJackpotData>.data.m_ADTask.current = 10;
                     DataClassHandler<CreditJackpotData>.data.SetDataDirty();
@@ -330,7 +330,7 @@ namespace Ixberex
                 }
             }
             if (toShowMsg)
-                TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.CreditCommonPopPanel, null, "当前奖励超出每日领取次数上限");
+                TMonoSingleton<UIMgr>.S.OpenTopPanel<CreditUI>(CreditUI.CreditCommonPopPanel, null, CreditDefine.CODE_MISSION_DAILY_COUNT);
         }
     }
 }

@@ -4,7 +4,7 @@ namespace Ixberex
     {
         public void Handle(int amount, params object[] param)
         {
-            TSingleton<CreditServerMgr>.S.MissionSubmit("daily_roulette", amount, 0, 1);
+            TSingleton<CreditServerMgr>.S.MissionSubmit(CreditDefine.MISSION_DAILY_SPIN, amount, 0, 1);
         }
     }
 }

@@ -156,7 +156,7 @@ namespace Ixberex
             if (data.amount > 0)
             {
                 CustomExtensions.CreateHandler<CreditWheelHandler>(data.handlerName).Handle(data.amount);
-                AdDisplayer.Builder().SetPlacementID("MainInter").Show("CreditWheelInter");
+                AdDisplayer.Builder().SetPlacementID(Define.AD_PLACEMENT_INTER).Show("CreditWheelInter");
             }
 
             UpdateWheelCount(0);

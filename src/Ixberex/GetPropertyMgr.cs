@@ -21,7 +21,7 @@ namespace Ixberex
 
         public void Init()
         {
-            m_MaxPopCount = TDCreditConstTable.GetKeyInt("DAILY_POP_COUNT");
+            m_MaxPopCount = TDCreditConstTable.GetKeyInt(CreditDefine.DAILY_POP_COUNT);
             m_CanShowFull = true;
         }
 
@@ -74,7 +74,7 @@ namespace Ixberex
                             string rewardID) => {
                             })
                             .SetForceShow(true)
-                            .SetPlacementID("MainInter")
+                            .SetPlacementID(Define.AD_PLACEMENT_INTER)
                             .Show("CoinClose-Inter");
                     }
                 }

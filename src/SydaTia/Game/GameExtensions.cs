@@ -51,7 +51,7 @@ namespace SydaTia.Game
         /// </summary>
         public static void ShareGame()
         {
-            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("ShareGameLink", null);
+            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent(Define.EVT_SHARE, null);
             TSingleton<SocialMgr>.S.ShareTextWithURL("Let's play!", "Such a Funny Game!", "https://play.google.com/");
         }
 
@@ -92,7 +92,7 @@ namespace SydaTia.Game
                 }
             })
             .SetForceShow(true)
-            .SetPlacementID("MainReward")
+            .SetPlacementID(Define.AD_PLACEMENT_REWARD)
             .Show(tag);
             }
             else
