@@ -203,7 +203,7 @@ namespace Ixberex
 				{
 					if (IsResponeseCodeOk(data.code, data.msg) && data.data != null)
 					{
-						DataClassHandler<CreditLocalData>.data.SetPtCount((BigInteger)data.data.current_coin);
+						DataClassHandler<CreditLocalData>.data.SetPtCount(data.data.current_coin);
 						TSingleton<EventSystem>.S.Send(CreditEventID.OnCreditMissionVerified, data.data);
 					}
 					else
@@ -225,7 +225,7 @@ namespace Ixberex
                 {
                     if (IsResponeseCodeOk(data.code, data.msg) && data.data != null)
                     {
-                        DataClassHandler<CreditLocalData>.data.SetPtCount((BigInteger)data.data.current_coin);
+                        DataClassHandler<CreditLocalData>.data.SetPtCount(data.data.current_coin);
                         callback?.Invoke(data.data);
                     }
                     else
@@ -262,7 +262,7 @@ namespace Ixberex
 				{
 					if (IsResponeseCodeOk(data.code, data.msg) && data.data != null)
 					{
-						DataClassHandler<CreditLocalData>.data.SetPtCount((BigInteger)data.data.current_coin);
+						DataClassHandler<CreditLocalData>.data.SetPtCount(data.data.current_coin);
 						callback?.Invoke(data.data);
 					}
 				}, multiple);
@@ -292,7 +292,7 @@ namespace Ixberex
         {
             if (IsResponeseCodeOk(data.code, data.msg) && data.data != null)
             {
-				DataClassHandler<CreditLocalData>.data.SetPtCount((BigInteger)data.data.current_coin);
+				DataClassHandler<CreditLocalData>.data.SetPtCount(data.data.current_coin);
 				
 				TSingleton<EventSystem>.S.Send(CreditEventID.OnCreditMissionDoubled, data.data);
 			}
@@ -329,7 +329,7 @@ namespace Ixberex
                 {
                     if (IsResponeseCodeOk(data.code, data.msg) && data.data != null)
                     {
-                        DataClassHandler<CreditLocalData>.data.SetPtCount((BigInteger)(int)data.data.current_coin);
+                        DataClassHandler<CreditLocalData>.data.SetPtCount((int)data.data.current_coin);
                         DataClassHandler<CreditLocalData>.data.withdrawData.AddRecord(missionId);
                         TSingleton<EventSystem>.S.Send(CreditEventID.OnCreditWithdrawProgressed);
                     }
@@ -359,7 +359,7 @@ namespace Ixberex
                 {
                     if (IsResponeseCodeOk(data.code, data.msg) && data.data != null)
                     {
-                        DataClassHandler<CreditLocalData>.data.SetPtCount((BigInteger)(int)data.data.current_coin);
+                        DataClassHandler<CreditLocalData>.data.SetPtCount((int)data.data.current_coin);
                         TSingleton<EventSystem>.S.Send(CreditEventID.OnCreditWithdrawProgressed);
                     }
                 }, contact, comment);
@@ -396,7 +396,7 @@ namespace Ixberex
         {
             if (IsResponeseCodeOk(data.code, data.msg) && data.data != null)
             {
-                DataClassHandler<CreditLocalData>.data.SetPtCount((BigInteger)(data.data.user == null ? data.data.current_coin : data.data.user.coin));
+                DataClassHandler<CreditLocalData>.data.SetPtCount(data.data.user == null ? data.data.current_coin : data.data.user.coin);
 			    TSingleton<FloatMessage>.S.ShowMsg($"成功受邀,奖励{data.data.award}金币");
 			    TSingleton<EventSystem>.S.Send(CreditEventID.OnCreditInviteAward);
             }

@@ -229,7 +229,7 @@ namespace SydaTia.Game
 
 		private void OnGasUpdate(int key, params object[] args) {
 			m_Txtlvl.text = string.Format("Lv.{0} {1}", DataClassHandler<GameData>.data.maxLevel
-				, TDLanguageTable.Get(TDUpgradeItemTable.GetLvlItem((int)DataClassHandler<GameData>.data.maxLevel).name));
+				, TDLanguageTable.Get(TDUpgradeItemTable.GetLvlItem(DataClassHandler<GameData>.data.maxLevel).name));
 		}
 
 		private void OnUserInfoUpdate(int key, params object[] args)

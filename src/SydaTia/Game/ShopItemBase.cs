@@ -69,7 +69,7 @@ namespace SydaTia.Game
 		
 		private void RefreshUI() {
 
-			var lvlconf = TDUnlockLevelTable.GetData((int)DataClassHandler<GameData>.data.maxLevel);
+			var lvlconf = TDUnlockLevelTable.GetData(DataClassHandler<GameData>.data.maxLevel);
 			// An item is unlocked when the level_Buy_Cash of the current max level is at least the
 			// item level. For example, with 8, items of level 1 to 8 are buyable.
 			if (lvlconf.level_Buy_Cash >= m_Conf.level)

@@ -15,21 +15,21 @@ namespace SydaTia.Game
 	public class TDCreditWheel
 	{
 		/// <summary>
-		/// Numbers are held as EInt and cast to plain int by the getters.
+		/// Numbers are held as EInt and read as plain int by the getters.
 		/// </summary>
-		private EInt m_Id = (EInt)0;
+		private EInt m_Id = 0;
 		private string m_Tips;
 		private string m_Type;
 		private string m_DesIcon;
 		private string m_HandlerName;
-		private EInt m_Amount = (EInt)0;
-		private EInt m_Weight = (EInt)0;
+		private EInt m_Amount = 0;
+		private EInt m_Weight = 0;
 		private string m_CheckMethod;
 		/// <summary>
 		/// WheelCount is read as a string, not an int, so numeric use needs parsing.
 		/// </summary>
 		private string m_WheelCount;
-		private EInt m_RewardCount = (EInt)0;
+		private EInt m_RewardCount = 0;
 
 		public void Reset()
 		{
@@ -43,7 +43,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_Id;
+				return m_Id;
 			}
 		}
 
@@ -103,7 +103,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_Amount;
+				return m_Amount;
 			}
 		}
 
@@ -115,7 +115,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_Weight;
+				return m_Weight;
 			}
 		}
 
@@ -151,7 +151,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_RewardCount;
+				return m_RewardCount;
 			}
 		}
 
@@ -168,7 +168,7 @@ namespace SydaTia.Game
 				switch (filedIndex[i])
 				{
 					case 0: //Id
-						m_Id = (EInt)dataR.ReadInt();
+						m_Id = dataR.ReadInt();
 						break;
 					case 1: //Tips
 						m_Tips = dataR.ReadString();
@@ -183,10 +183,10 @@ namespace SydaTia.Game
 						m_HandlerName = dataR.ReadString();
 						break;
 					case 5: //Amount
-						m_Amount = (EInt)dataR.ReadInt();
+						m_Amount = dataR.ReadInt();
 						break;
 					case 6: //Weight
-						m_Weight = (EInt)dataR.ReadInt();
+						m_Weight = dataR.ReadInt();
 						break;
 					case 7: //CheckMethod
 						m_CheckMethod = dataR.ReadString();
@@ -195,7 +195,7 @@ namespace SydaTia.Game
 						m_WheelCount = dataR.ReadString();
 						break;
 					case 9: //RewardCount
-						m_RewardCount = (EInt)dataR.ReadInt();
+						m_RewardCount = dataR.ReadInt();
 						break;
 				}
 			}

@@ -14,12 +14,12 @@ namespace SydaTia.Game
 	/// </summary>
 	public class TDCreditWithdraw
 	{
-		private EInt m_Id = (EInt)0;
+		private EInt m_Id = 0;
 		/// <summary>
 		/// Cash is read as a string, not a number.
 		/// </summary>
 		private string m_Cash;
-		private EInt m_NeedPt = (EInt)0;
+		private EInt m_NeedPt = 0;
 
 		public void Reset()
 		{
@@ -33,7 +33,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_Id;
+				return m_Id;
 			}
 		}
 
@@ -57,7 +57,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_NeedPt;
+				return m_NeedPt;
 			}
 		}
 
@@ -73,13 +73,13 @@ namespace SydaTia.Game
 				switch (filedIndex[i])
 				{
 					case 0: //Id
-						m_Id = (EInt)dataR.ReadInt();
+						m_Id = dataR.ReadInt();
 						break;
 					case 1: //Cash
 						m_Cash = dataR.ReadString();
 						break;
 					case 2: //NeedPt
-						m_NeedPt = (EInt)dataR.ReadInt();
+						m_NeedPt = dataR.ReadInt();
 						break;
 				}
 			}

@@ -14,7 +14,7 @@ namespace SydaTia.Game
 	/// </summary>
 	public class TDCreditWork
 	{
-		private EInt m_Id = (EInt)0;
+		private EInt m_Id = 0;
 		/// <summary>
 		/// ServerId is a second key, indexed by TDCreditWorkTable.InitAchievementServerDict.
 		/// </summary>
@@ -22,13 +22,13 @@ namespace SydaTia.Game
 		private string m_Title;
 		private string m_Des;
 		private string m_Handler;
-		private EInt m_RewardType = (EInt)0;
-		private EInt m_WorkTime = (EInt)0;
+		private EInt m_RewardType = 0;
+		private EInt m_WorkTime = 0;
 		/// <summary>
 		/// CanDouble is stored as an int, not a bool.
 		/// </summary>
-		private EInt m_CanDouble = (EInt)0;
-		private EInt m_PtNum = (EInt)0;
+		private EInt m_CanDouble = 0;
+		private EInt m_PtNum = 0;
 		private string m_Icon;
 
 		public void Reset()
@@ -43,7 +43,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_Id;
+				return m_Id;
 			}
 		}
 
@@ -103,7 +103,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_RewardType;
+				return m_RewardType;
 			}
 		}
 
@@ -115,7 +115,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_WorkTime;
+				return m_WorkTime;
 			}
 		}
 
@@ -127,7 +127,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_CanDouble;
+				return m_CanDouble;
 			}
 		}
 
@@ -139,7 +139,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_PtNum;
+				return m_PtNum;
 			}
 		}
 
@@ -167,7 +167,7 @@ namespace SydaTia.Game
 				switch (filedIndex[i])
 				{
 					case 0: //Id
-						m_Id = (EInt)dataR.ReadInt();
+						m_Id = dataR.ReadInt();
 						break;
 					case 1: //ServerId
 						m_ServerId = dataR.ReadString();
@@ -182,16 +182,16 @@ namespace SydaTia.Game
 						m_Handler = dataR.ReadString();
 						break;
 					case 5: //RewardType
-						m_RewardType = (EInt)dataR.ReadInt();
+						m_RewardType = dataR.ReadInt();
 						break;
 					case 6: //WorkTime
-						m_WorkTime = (EInt)dataR.ReadInt();
+						m_WorkTime = dataR.ReadInt();
 						break;
 					case 7: //CanDouble
-						m_CanDouble = (EInt)dataR.ReadInt();
+						m_CanDouble = dataR.ReadInt();
 						break;
 					case 8: //PtNum
-						m_PtNum = (EInt)dataR.ReadInt();
+						m_PtNum = dataR.ReadInt();
 						break;
 					case 9: //Icon
 						m_Icon = dataR.ReadString();

@@ -14,17 +14,17 @@ namespace SydaTia.Game
 	/// </summary>
 	public class TDDrawItem
 	{
-		private EInt m_Id = (EInt)0;
+		private EInt m_Id = 0;
 		private string m_Type;
 		private string m_RwdIcon;
 		/// <summary>
 		/// Amount is a float here, unlike the int Amount in TDCreditWheel, and it is read with
 		/// ReadFloat.
 		/// </summary>
-		private EFloat m_Amount = (EFloat)0;
-		private EInt m_CanDouble = (EInt)0;
-		private EInt m_Weight = (EInt)0;
-		private EInt m_MaxDrawTime = (EInt)0;
+		private EFloat m_Amount = 0f;
+		private EInt m_CanDouble = 0;
+		private EInt m_Weight = 0;
+		private EInt m_MaxDrawTime = 0;
 		/// <summary>
 		/// ShotTime is read as a string, not a number.
 		/// </summary>
@@ -42,7 +42,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_Id;
+				return m_Id;
 			}
 		}
 
@@ -78,7 +78,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (float)m_Amount;
+				return m_Amount;
 			}
 		}
 
@@ -90,7 +90,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_CanDouble;
+				return m_CanDouble;
 			}
 		}
 
@@ -102,7 +102,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_Weight;
+				return m_Weight;
 			}
 		}
 
@@ -114,7 +114,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_MaxDrawTime;
+				return m_MaxDrawTime;
 			}
 		}
 
@@ -142,7 +142,7 @@ namespace SydaTia.Game
 				switch (filedIndex[i])
 				{
 					case 0: //Id
-						m_Id = (EInt)dataR.ReadInt();
+						m_Id = dataR.ReadInt();
 						break;
 					case 1: //Type
 						m_Type = dataR.ReadString();
@@ -151,16 +151,16 @@ namespace SydaTia.Game
 						m_RwdIcon = dataR.ReadString();
 						break;
 					case 3: //Amount
-						m_Amount = (EFloat)dataR.ReadFloat();
+						m_Amount = dataR.ReadFloat();
 						break;
 					case 4: //CanDouble
-						m_CanDouble = (EInt)dataR.ReadInt();
+						m_CanDouble = dataR.ReadInt();
 						break;
 					case 5: //Weight
-						m_Weight = (EInt)dataR.ReadInt();
+						m_Weight = dataR.ReadInt();
 						break;
 					case 6: //MaxDrawTime
-						m_MaxDrawTime = (EInt)dataR.ReadInt();
+						m_MaxDrawTime = dataR.ReadInt();
 						break;
 					case 7: //ShotTime
 						m_ShotTime = dataR.ReadString();
