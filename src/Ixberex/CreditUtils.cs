@@ -30,7 +30,7 @@ namespace Ixberex
             float[] array = CreditDefine.CREDIT_COINRANDOM_DAMPINGS;
             // A damping level past the table's end uses the last factor. The product is truncated
             // toward zero.
-            return damping >= array.Length ? (int)(amount * array[CreditDefine.CREDIT_COINRANDOM_DAMPINGS.Length - 1]) : (int)(amount * array[damping]);
+            return damping >= array.Length ? (int)(amount * array[array.Length - 1]) : (int)(amount * array[damping]);
         }
 
     }

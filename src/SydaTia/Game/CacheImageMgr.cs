@@ -169,11 +169,10 @@ namespace SydaTia.Game
                     {
                         // The sprite covers the whole texture, and its pivot Vector2.zero is the
                         // bottom-left corner.
-                        var a = Sprite.Create(
+                        image.sprite = Sprite.Create(
                             tex,
                             new Rect(0, 0, tex.width, tex.height),
                             Vector2.zero);
-                        image.sprite = a;
                     }
                 };
                 // The cache id is the hash of the url, so the same url maps to the same file.

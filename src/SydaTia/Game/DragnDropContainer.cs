@@ -173,8 +173,8 @@ namespace SydaTia.Game
             TDUpgradeItem tdLvlItem = TDUpgradeItemTable.GetLvlItem(src.item.itemId);
             if (tdLvlItem != null)
             {
-                BigInteger recylePricePerSec = new BigInteger(tdLvlItem.priceRecycle);
-                TSingleton<FloatMessage>.S.ShowMsg($"回收了{BigIntToShortHelper.BigToShortString(recylePricePerSec, "", BigIntToShortHelper.ShortType.ShortLine)}能量");
+                BigInteger recyclePrice = new BigInteger(tdLvlItem.priceRecycle);
+                TSingleton<FloatMessage>.S.ShowMsg($"回收了{BigIntToShortHelper.BigToShortString(recyclePrice, "", BigIntToShortHelper.ShortType.ShortLine)}能量");
             }
 
             // Keep the reference, because SetItem(null, -1) clears src.item before the prefab is

@@ -108,7 +108,6 @@ namespace SydaTia.Game
             m_BtnDouble.gameObject.SetActive(m_ShowDouble);
             m_MissionId = m_IconName = m_DoubleId = null;
 
-            PropertyType type = args[0].ToString().GetStringEnum<PropertyType>();
             DealWithArgs(args);
 
 

@@ -50,9 +50,9 @@ namespace SydaTia.Game
             go.transform.localScale = Vector3.zero;
             go.transform.localEulerAngles = Vector3.zero;
             go.transform.localPosition = localPos;
-            WorldUI_PopCoin gas = go.GetComponent<WorldUI_PopCoin>();
-            gas.Show(count);
-            return gas;
+            WorldUI_PopCoin coin = go.GetComponent<WorldUI_PopCoin>();
+            coin.Show(count);
+            return coin;
         }
 
         public void HideCoin(WorldUI_PopCoin handler)
